@@ -948,10 +948,14 @@ namespace blockops
             xp = saveThread.Save_Data.xp;
             level = saveThread.Save_Data.level;
             unlocks = saveThread.Save_Data.unlocks;
-            perk1 = saveThread.Save_Data.perk1;
-            perk2 = saveThread.Save_Data.perk2;
-            special1 = saveThread.Save_Data.special1;
-            special2 = saveThread.Save_Data.special2;
+            // The tutorial keeps Load_Stuff's trial loadout until it ends.
+            if (!is_trial)
+            {
+                perk1 = saveThread.Save_Data.perk1;
+                perk2 = saveThread.Save_Data.perk2;
+                special1 = saveThread.Save_Data.special1;
+                special2 = saveThread.Save_Data.special2;
+            }
             mygun.id = saveThread.Save_Data.gnum;
             get_gun_ammo_max(mygun.id);
             myhead = saveThread.Save_Data.head;

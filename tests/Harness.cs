@@ -107,12 +107,12 @@ namespace blockops.Tests
                 ?? throw new MissingFieldException("Game1", name);
         }
 
-        /// <summary>From the start: A on the pad claims it, then wait for Load_Stuff and the sign-in.</summary>
+        /// <summary>From the start: A on the pad claims it, then wait for Load_Stuff, the sign-in and the save's load.</summary>
         public IEnumerable Start()
         {
             foreach (object f in Until(() => GamePad.GetState(PlayerIndex.One).IsConnected, "the virtual pad")) yield return f;
             foreach (object f in Tap(Btn.A)) yield return f;
-            foreach (object f in Until(() => Get<int>("loading") == 3 && Get<int>("is_saving") == 2, "loading and storage")) yield return f;
+            foreach (object f in Until(() => Get<int>("loading") == 3 && Get<bool>("know_device") && Get<int>("is_saving") == 2, "loading and storage")) yield return f;
         }
 
         /// <summary>The child process: run one script against a new game.</summary>
