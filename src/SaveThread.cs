@@ -9,7 +9,7 @@ using Microsoft.Xna.Framework.Content;
 
 namespace blockops
 {
-    class SaveThread
+    public class SaveThread
     {
         public IAsyncResult result;
 

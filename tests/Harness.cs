@@ -28,7 +28,7 @@ namespace blockops.Tests
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
-        public readonly Game1 Game;
+        public new readonly Game1 Game;
         readonly IntPtr pad;
         readonly IEnumerator script;
         public int Frame;
@@ -68,6 +68,27 @@ namespace blockops.Tests
             Hold(button, false);
             foreach (object f in Frames(3)) yield return f;
         }
+
+        public IEnumerable Taps(params Btn[] buttons)
+        {
+            foreach (Btn button in buttons)
+                foreach (object f in Tap(button)) yield return f;
+        }
+
+        /// <summary>On the main menu, once it takes input: move to an entry and confirm it.</summary>
+        public IEnumerable Menu(int entry)
+        {
+            foreach (object f in Until(() => Get<bool>("menu") && Get<float>("menu_transition") == 0, "the main menu")) yield return f;
+            while (Get<int>("menu_select") < entry) foreach (object f in Tap(Btn.Down)) yield return f;
+            while (Get<int>("menu_select") > entry) foreach (object f in Tap(Btn.Up)) yield return f;
+            if (Get<bool>("wait_on_A")) foreach (object f in Tap(Btn.A)) yield return f;
+            foreach (object f in Tap(Btn.A)) yield return f;
+            foreach (object f in Until(() => !Get<bool>("menu") || entry == 4 && Get<float>("menu_transition") == 0, "menu entry " + entry)) yield return f;
+            foreach (object f in Until(() => Get<float>("menu_transition") == 0, "the slide")) yield return f;
+        }
+
+        public bool Saved() { return ((dynamic)Field("saveThread").GetValue(Game)).SavingDone; }
+        public int GunId() { object gun = Get<object>("mygun"); return (int)gun.GetType().GetField("id").GetValue(gun); }
 
         public IEnumerable Until(Func<bool> condition, string what, int maxFrames = 1200)
         {
