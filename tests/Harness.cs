@@ -32,6 +32,7 @@ namespace blockops.Tests
         readonly IntPtr pad;
         readonly IEnumerator script;
         public int Frame;
+        public bool Finished, ExpectExit;
 
         Harness(Game1 game, Func<Harness, IEnumerable> script) : base(game)
         {
@@ -44,7 +45,11 @@ namespace blockops.Tests
         public override void Update(GameTime gameTime)
         {
             Frame++;
-            if (!script.MoveNext()) Game.Exit();
+            if (!Finished && !script.MoveNext())
+            {
+                Finished = true;
+                Game.Exit();
+            }
         }
 
         public void Hold(Btn button, bool down = true) { SDL_JoystickSetVirtualButton(pad, (int)button, (byte)(down ? 1 : 0)); }
@@ -85,6 +90,12 @@ namespace blockops.Tests
             foreach (object f in Tap(Btn.A)) yield return f;
             foreach (object f in Until(() => !Get<bool>("menu") || entry == 4 && Get<float>("menu_transition") == 0, "menu entry " + entry)) yield return f;
             foreach (object f in Until(() => Get<float>("menu_transition") == 0, "the slide")) yield return f;
+        }
+
+        /// <summary>Pages through the trial tutorial to the main menu.</summary>
+        public IEnumerable Tutorial()
+        {
+            while (Get<bool>("is_trial")) foreach (object f in Tap(Btn.A)) yield return f;
         }
 
         public bool Saved() { return ((dynamic)Field("saveThread").GetValue(Game)).SavingDone; }
@@ -143,14 +154,17 @@ namespace blockops.Tests
             {
                 string[] name = args[0].Split(':');
                 MethodInfo method = Type.GetType(name[0]).GetMethod(name[1]);
+                Harness harness;
                 using (Game1 game = new Game1())
                 {
                     // The game counts frames, not seconds: run them as fast as they come, one
                     // Update (and one read of the pad) a frame.
                     game.IsFixedTimeStep = false;
-                    game.Components.Add(new Harness(game, h => (IEnumerable)method.Invoke(null, new object[] { h })));
+                    harness = new Harness(game, h => (IEnumerable)method.Invoke(null, new object[] { h }));
+                    game.Components.Add(harness);
                     game.Run();
                 }
+                if (!harness.Finished && !harness.ExpectExit) throw new Exception("the game ended before the script");
                 Console.WriteLine("SCRIPT DONE");
                 return 0;
             }
