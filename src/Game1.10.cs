@@ -1421,12 +1421,12 @@ namespace blockops
                                                         otherPlayers[i].headpos = new Vector2(0.0f, 0.0f);
                                                         otherPlayers[i].mylegs = 0;
                                                     }
-                                                    // Vertical movement overrides the legs: frame 15
+                                                    // Vertical movement overrides the legs: frame 10
                                                     // when moving down the screen, frame 9 when moving
                                                     // up.
                                                     if (otherPlayers[i].bodypos.Y >= relocate.Y + 1.0f)
                                                     {
-                                                        otherPlayers[i].mylegs = 15;
+                                                        otherPlayers[i].mylegs = 10;
                                                     }
                                                     else if (otherPlayers[i].bodypos.Y <= relocate.Y - 1.0f)
                                                     {

@@ -2510,7 +2510,7 @@ namespace blockops {
                                                 }
 
                                                 // endurance
-                                                if (perkCheck(8)) {
+                                                if (perkCheck(10)) {
                                                     if (life < 80) {
                                                         myspeed++;
                                                     }
@@ -2832,10 +2832,10 @@ namespace blockops {
                                                         cam_distance_Y = 15;
                                                     }
 
-                                                    // The air leg frame is 15 while rising and 9 while
+                                                    // The air leg frame is 10 while rising and 9 while
                                                     // hanging or falling.
                                                     if (jump_time > 5) {
-                                                        mylegs = 15;
+                                                        mylegs = 10;
                                                     } else {
                                                         mylegs = 9;
                                                     }
@@ -3684,7 +3684,7 @@ namespace blockops {
                                                                             2 >= co.X + 60 &&
                                                                             bullet[i].pos.X -
                                                                             bullets_rectangles[bullet[i].type].Width /
-                                                                            2 <= co.X - 80 &&
+                                                                            2 <= co.X + 80 &&
                                                                             bullet[i].pos.Y +
                                                                             bullets_rectangles[bullet[i].type].Height /
                                                                             2 >= co.Y - 44 &&
