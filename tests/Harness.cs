@@ -52,6 +52,9 @@ namespace blockops.Tests
             }
         }
 
+        /// <summary>A second pad, so that a second profile can sign in on PlayerIndex.Two.</summary>
+        public void AttachSecondPad() { SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0)); }
+
         public void Hold(Btn button, bool down = true) { SDL_JoystickSetVirtualButton(pad, (int)button, (byte)(down ? 1 : 0)); }
 
         /// <summary>Stick from -1 to 1 (Y up is negative in SDL); a trigger from 0 to 1.</summary>
@@ -89,7 +92,8 @@ namespace blockops.Tests
             if (Get<bool>("wait_on_A")) foreach (object f in Tap(Btn.A)) yield return f;
             foreach (object f in Tap(Btn.A)) yield return f;
             foreach (object f in Until(() => !Get<bool>("menu") || entry == 4 && Get<float>("menu_transition") == 0, "menu entry " + entry)) yield return f;
-            foreach (object f in Until(() => Get<float>("menu_transition") == 0, "the slide")) yield return f;
+            // The arena pick and the Market take input once their slide is over.
+            if (entry != 1) foreach (object f in Until(() => Get<float>("menu_transition") == 0, "the slide")) yield return f;
         }
 
         /// <summary>Pages through the trial tutorial to the main menu.</summary>
