@@ -147,7 +147,7 @@ namespace blockops.Tests
             Assert.Empty(h.Get<AvailableNetworkSessionCollection>("availableSessions"));
             foreach (object f in h.Tap(Btn.B)) yield return f;
             foreach (object f in h.Until(() => h.Get<bool>("menu"), "the menu")) yield return f;
-            // The second console hosts Zombies; the game finds it and joins.
+            // The second console hosts Zombies and the game lists it; the session is gone before A: "Failed to Join".
             NetworkSessionProperties props = new NetworkSessionProperties();
             props[0] = 1;
             console.Session = NetworkSession.Create(NetworkSessionType.PlayerMatch, new[] { console.Profile }, 4, 0, props);
@@ -155,7 +155,17 @@ namespace blockops.Tests
             foreach (object f in h.Until(() => h.Get<AvailableNetworkSessionCollection>("availableSessions")?.Count == 1, "the search")) yield return f;
             AvailableNetworkSession listed = h.Get<AvailableNetworkSessionCollection>("availableSessions")[0];
             Assert.Equal((console.Profile.Gamertag, 3), (listed.HostGamertag, listed.OpenPublicGamerSlots));
+            console.Session.Dispose();
+            h.Hold(Btn.A);
+            bool failed = false;
+            foreach (object f in h.Until(() => (failed |= h.Get<bool>("fail_find")) && h.Get<AvailableNetworkSessionCollection>("availableSessions")?.Count == 0, "Failed to Join")) yield return f;
+            h.Hold(Btn.A, false);
+            Assert.Null(h.Get<NetworkSession>("networkSession"));
+            // Hosted again: X searches again, A joins and sets up level 1 from property 0.
+            console.Session = NetworkSession.Create(NetworkSessionType.PlayerMatch, new[] { console.Profile }, 4, 0, props);
             h.Set("current_level", 0);
+            foreach (object f in h.Tap(Btn.X)) yield return f;
+            foreach (object f in h.Until(() => h.Get<AvailableNetworkSessionCollection>("availableSessions")?.Count == 1, "the search")) yield return f;
             foreach (object f in h.Tap(Btn.A)) yield return f;
             foreach (object f in h.Until(() => { console.Frame(); return h.Get<NetworkSession>("networkSession") != null; }, "the join")) yield return f;
             Assert.Equal(1, h.Get<int>("current_level"));
