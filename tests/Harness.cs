@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using blockops;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -102,6 +101,16 @@ namespace blockops.Tests
             while (Get<bool>("is_trial")) foreach (object f in Tap(Btn.A)) yield return f;
         }
 
+        /// <summary>From the start, through the tutorial and the arena pick, into a trial zombies match.</summary>
+        public IEnumerable ZombiesMatch()
+        {
+            foreach (object f in Start()) yield return f;
+            foreach (object f in Tutorial()) yield return f;
+            foreach (object f in Menu(0)) yield return f;
+            foreach (object f in Taps(Btn.Right, Btn.Right, Btn.A)) yield return f;
+            foreach (object f in Until(() => Get<int>("current_level") == 1 && !Get<bool>("planet_pick"), "the match")) yield return f;
+        }
+
         public bool Saved() { return ((dynamic)Field("saveThread").GetValue(Game)).SavingDone; }
         public int GunId() { object gun = Get<object>("mygun"); return (int)gun.GetType().GetField("id").GetValue(gun); }
 
@@ -120,23 +129,9 @@ namespace blockops.Tests
                 ", screen " + Game.currentscreen + ", menu " + Get<bool>("menu") + ", level " + Get<int>("current_level") + ")";
         }
 
-        public void Shot(string file)
-        {
-            GraphicsDevice device = Game.GraphicsDevice;
-            Color[] pixels = new Color[device.PresentationParameters.BackBufferWidth * device.PresentationParameters.BackBufferHeight];
-            device.GetBackBufferData(pixels);
-            using (Texture2D t = new Texture2D(device, device.PresentationParameters.BackBufferWidth, device.PresentationParameters.BackBufferHeight))
-            using (Stream s = File.Create(file)) { t.SetData(pixels); t.SaveAsPng(s, t.Width, t.Height); }
-        }
-
         /// <summary>A field of the game (any access level).</summary>
         public T Get<T>(string name) { return (T)Field(name).GetValue(Game); }
         public void Set(string name, object value) { Field(name).SetValue(Game, value); }
-        public object Call(string name, params object[] args)
-        {
-            return typeof(Game1).GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Game, args);
-        }
-
         static FieldInfo Field(string name)
         {
             return typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

@@ -11,11 +11,7 @@ namespace blockops.Tests
         /// <summary>Into a trial zombies match, the player standing on the floor, zombies held back.</summary>
         static IEnumerable Match(Harness h)
         {
-            foreach (object f in h.Start()) yield return f;
-            foreach (object f in h.Tutorial()) yield return f;
-            foreach (object f in h.Menu(0)) yield return f;
-            foreach (object f in h.Taps(Btn.Right, Btn.Right, Btn.A)) yield return f;
-            foreach (object f in h.Until(() => h.Get<int>("current_level") == 1 && !h.Get<bool>("planet_pick"), "the match")) yield return f;
+            foreach (object f in h.ZombiesMatch()) yield return f;
             h.Set("zombies_left", 0);
             foreach (object f in h.Until(() => h.Get<Vector2>("bodypos").Y == 1874, "the player on the floor")) yield return f;
         }
@@ -134,7 +130,7 @@ namespace blockops.Tests
             Assert.Equal(1, h.Get<int>("level"));
             Assert.Equal(unlocks + 1, h.Get<int>("unlocks"));
             // A queued medal is shown and pays its xp.
-            h.Call("add_medal", 5);
+            h.Game.add_medal(5);
             foreach (object f in h.Until(() => h.Get<int[]>("medal_que").All(m => m == -1), "the medal to show")) yield return f;
             Assert.Equal(5, h.Get<int>("current_medal"));
             foreach (object f in h.Until(() => h.Get<long>("xp") > 0, "the medal's xp")) yield return f;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace blockops.Tests
@@ -13,11 +12,7 @@ namespace blockops.Tests
 
         public static IEnumerable Zombies(Harness h)
         {
-            foreach (object f in h.Start()) yield return f;
-            foreach (object f in h.Tutorial()) yield return f;
-            foreach (object f in h.Menu(0)) yield return f;
-            foreach (object f in h.Taps(Btn.Right, Btn.Right, Btn.A)) yield return f;
-            foreach (object f in h.Until(() => h.Get<int>("current_level") == 1 && !h.Get<bool>("planet_pick"), "the match")) yield return f;
+            foreach (object f in h.ZombiesMatch()) yield return f;
             Assert.Contains("ZOMBIES LEVEL: 1", h.Get<string[]>("mpmessages"));
             // Every zombie comes out at a spawn skull; the five of wave one reach the player.
             Vector2[] skulls = h.Get<Game1.enemy_spawn_point[]>("zombie_spawns").Select(s => s.pos).ToArray();
@@ -48,11 +43,7 @@ namespace blockops.Tests
 
         public static IEnumerable NextWave(Harness h)
         {
-            foreach (object f in h.Start()) yield return f;
-            foreach (object f in h.Tutorial()) yield return f;
-            foreach (object f in h.Menu(0)) yield return f;
-            foreach (object f in h.Taps(Btn.Right, Btn.Right, Btn.A)) yield return f;
-            foreach (object f in h.Until(() => h.Get<int>("current_level") == 1 && !h.Get<bool>("planet_pick"), "the match")) yield return f;
+            foreach (object f in h.ZombiesMatch()) yield return f;
             // Wave one is over: no zombie left to come, none alive, no skull spinning; the player died.
             h.Set("zombies_left", 0);
             Game1.enemy[] zombies = h.Get<Game1.enemy[]>("zombies");
@@ -76,7 +67,7 @@ namespace blockops.Tests
             foreach (int level in new[] { -6, -5, -4, -3, -2, -1, 1 })
             {
                 h.Set("current_level", level);
-                h.Call("Level_Setup");
+                h.Game.Level_Setup();
                 int[,] map = h.Get<int[,]>("map");
                 Vector2[] spots = h.Get<Vector2[]>("pvp_spawn_spots").Take(10).Append(h.Get<Vector2>("bodypos")).ToArray();
                 Assert.Equal(10, spots.Take(10).Distinct().Count());
