@@ -72,15 +72,19 @@ namespace blockops.Tests
             Assert.NotEqual(console.Profile.Gamertag, h.Get<Gamer>("myGamer").Gamertag);
         }
 
-        /// <summary>The game hosts Death Match, the second console joins, both ready, the host starts.</summary>
-        static IEnumerable DeathMatch(Harness h, Console2 console)
+        /// <summary>
+        /// The game hosts an arena (0 Death Match, 1 Flag King, 2 Zombies), the second console
+        /// joins, both ready, the host starts.
+        /// </summary>
+        static IEnumerable Host(Harness h, Console2 console, int arena = 0)
         {
             foreach (object f in SignInSecondConsole(h, console)) yield return f;
             foreach (object f in h.Menu(0)) yield return f;
+            for (int i = 0; i < arena; i++) foreach (object f in h.Tap(Btn.Right)) yield return f;
             foreach (object f in h.Tap(Btn.A)) yield return f;
             foreach (object f in h.Until(() => h.Get<NetworkSession>("networkSession") != null, "the game's session")) yield return f;
             NetworkSession hosted = h.Get<NetworkSession>("networkSession");
-            Assert.InRange(h.Get<int>("current_level"), -3, -1);
+            Assert.InRange(h.Get<int>("current_level"), new[] { -3, -6, 1 }[arena], new[] { -1, -4, 1 }[arena]);
             Assert.Equal(h.Get<int>("current_level"), hosted.SessionProperties[0]);
             AvailableNetworkSessionCollection found = NetworkSession.Find(NetworkSessionType.PlayerMatch, new[] { console.Profile }, null);
             Assert.Equal(h.Get<Gamer>("myGamer").Gamertag, found.Single().HostGamertag);
@@ -97,7 +101,7 @@ namespace blockops.Tests
         public static IEnumerable HostDeathMatch(Harness h)
         {
             Console2 console = new Console2();
-            foreach (object f in DeathMatch(h, console)) yield return f;
+            foreach (object f in Host(h, console)) yield return f;
             NetworkSession hosted = h.Get<NetworkSession>("networkSession");
             // The second console reaches the kill requirement: the host ends the match.
             foreach (object f in h.Until(() => { console.Frame(); console.SendState(new Vector2(300, 300), 50, true); return hosted.SessionState == NetworkSessionState.Lobby; }, "the match to end")) yield return f;
@@ -109,12 +113,38 @@ namespace blockops.Tests
             Assert.Null(h.Get<NetworkSession>("networkSession"));
         }
 
+        [Fact] public void HostedFlagKingEndsAtTheFlagRequirement() { Harness.Run(GetType(), nameof(HostFlagKing)); }
+
+        public static IEnumerable HostFlagKing(Harness h)
+        {
+            Console2 console = new Console2();
+            foreach (object f in Host(h, console, 1)) yield return f;
+            NetworkSession hosted = h.Get<NetworkSession>("networkSession");
+            foreach (object f in h.Frames(30)) { console.Frame(); console.SendState(new Vector2(300, 300), 199, true); yield return f; }
+            Assert.Equal(NetworkSessionState.Playing, hosted.SessionState);
+            // The host moves the flag among the first eight spots and sends it (message 9).
+            Assert.Contains((byte)9, console.FirstBytes);
+            Assert.Contains(h.Get<Vector2>("flagpos"), h.Get<Vector2[]>("flag_positions").Take(8));
+            foreach (object f in h.Until(() => { console.Frame(); console.SendState(new Vector2(300, 300), 200, true); return hosted.SessionState == NetworkSessionState.Lobby; }, "the match to end")) yield return f;
+        }
+
+        [Fact] public void HostedZombiesSendsItsZombies() { Harness.Run(GetType(), nameof(HostZombies)); }
+
+        public static IEnumerable HostZombies(Harness h)
+        {
+            Console2 console = new Console2();
+            foreach (object f in Host(h, console, 2)) yield return f;
+            // Zombie state goes out as message 10, ahead of the host's own state.
+            foreach (object f in h.Until(() => { console.Frame(); return console.FirstBytes.Contains(10); }, "the zombies")) yield return f;
+            Assert.Contains("ZOMBIES LEVEL: 1", h.Get<string[]>("mpmessages"));
+        }
+
         [Fact] public void MatchSyncShowsRemotePlayersAndTheirShields() { Harness.Run(GetType(), nameof(MatchSync)); }
 
         public static IEnumerable MatchSync(Harness h)
         {
             Console2 console = new Console2();
-            foreach (object f in DeathMatch(h, console)) yield return f;
+            foreach (object f in Host(h, console)) yield return f;
             Vector2 me = h.Get<Vector2>("bodypos");
             Vector2 there = me - new Vector2(200, 0);
             tempPlayer[] others = h.Get<tempPlayer[]>("otherPlayers");
