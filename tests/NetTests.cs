@@ -151,6 +151,10 @@ namespace blockops.Tests
             foreach (object f in h.Until(() => { console.Frame(); console.SendState(there, 0, true); return others[0] != null && console.FirstBytes.Contains(1); }, "the remote player and the game's state")) yield return f;
             Assert.Equal(console.Profile.Gamertag, others[0].theGamer.Gamertag);
             Assert.Equal(there, others[0].bodypos);
+            // Back held: the score screen lists both players.
+            h.Hold(Btn.Back);
+            foreach (object f in h.Frames(5)) { console.Frame(); console.SendState(there, 0, true); yield return f; }
+            h.Hold(Btn.Back, false);
             // Its shield, raised facing right, blocks the game's player shooting from the right.
             console.SendState(there, 0, true, 3);
             h.Move(Axis.RightX, -1);
