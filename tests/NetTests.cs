@@ -94,6 +94,7 @@ namespace blockops.Tests
             foreach (object f in h.Until(() => { console.Frame(); return hosted.SessionState == NetworkSessionState.Playing; }, "the match to start")) yield return f;
             h.Hold(Btn.A, false);
             Assert.Equal(new[] { h.Get<Gamer>("myGamer").Gamertag, console.Profile.Gamertag }, hosted.AllGamers.Select(g => g.Gamertag));
+            foreach (object f in h.Until(() => { console.Frame(); return (h.Get<Vector2>("bodypos").Y + 26) % 100 == 0; }, "the player on a floor")) yield return f;
         }
 
         [Fact] public void HostedDeathMatchStartsAndEndsAtTheKillRequirement() { Harness.Run(GetType(), nameof(HostDeathMatch)); }

@@ -63,7 +63,9 @@ namespace blockops.Tests
         public static IEnumerable SpecialsAndPerks(Harness h)
         {
             foreach (object f in Match(h)) yield return f;
-            // Each of the ten specials fires from slot 1 (X or LB) and slot 2 (B or RB) and starts its cooldown.
+            // Each of the ten specials fires from slot 1 (X or LB) and slot 2 (B or RB) and starts its
+            // cooldown; the player outlives the zombies of the next waves meanwhile.
+            h.Set("life", 100000);
             for (int special = 0; special < 10; special++)
             {
                 foreach (var slot in new[] { ("special1", Btn.X), ("special2", Btn.RB), ("special1", Btn.LB), ("special2", Btn.B) })
@@ -80,6 +82,7 @@ namespace blockops.Tests
             }
             h.Set("special1", -1);
             h.Set("special2", -1);
+            h.Set("life", 100);
             foreach (object f in h.Until(() => h.Get<Vector2>("bodypos").Y == 1874 && h.Get<int>("life") > 0, "the player standing")) yield return f;
             // High Jump (perk 0) jumps higher, under open sky.
             h.Set("bodypos", new Vector2(1450, 1874));

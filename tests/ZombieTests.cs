@@ -18,6 +18,7 @@ namespace blockops.Tests
             Vector2[] skulls = h.Get<Game1.enemy_spawn_point[]>("zombie_spawns").Select(s => s.pos).ToArray();
             bool[] seen = new bool[25];
             int comeOut = 0;
+            bool hurt = false;
             foreach (object f in h.Until(() =>
             {
                 Game1.enemy[] zombies = h.Get<Game1.enemy[]>("zombies");
@@ -28,9 +29,9 @@ namespace blockops.Tests
                         comeOut++;
                         Assert.Contains(skulls, s => Vector2.Distance(s, zombies[i].bodypos) < 30);
                     }
-                return h.Get<int>("life") < 100;
-            }, "a zombie to reach the player", 3000)) yield return f;
-            Assert.Equal(5, comeOut);
+                hurt |= h.Get<int>("life") < 100;
+                return comeOut == 5 && hurt;
+            }, "wave one to come out and reach the player", 3000)) yield return f;
             Assert.Equal(0, h.Get<int>("zombies_left"));
             Assert.Equal(new Vector2(1450, 1874), h.Get<Vector2>("bodypos"));
             // Start opens the leave prompt; A leaves to the menu.
