@@ -53,16 +53,16 @@ namespace blockops
         /// </summary>
         public void Reset(Vector2 npos, string ntype)
         {
-            // These shared fields are set before the switch so every kind starts at full opacity,
+            // These shared fields are set before the switch so every kind starts transparent,
             // unrotated and facing the default way; a case may still override them.
             decision_time = 0;
             rot = 0;
             pos = npos;
             active = true;
             type = ntype;
-            // flashing doubles as opacity: 100 is fully visible, and the update code counts it
-            // down to 0 when the enemy dies.
-            flashing = 100;
+            // flashing doubles as opacity: 100 is fully visible; the update code fades it in from
+            // 0 and counts it down to 0 when the enemy dies.
+            flashing = 0;
             color = Color.White;
             reverse = SpriteEffects.None;
             // An unknown ntype falls through with no case, leaving life, damage, sprite frame and
@@ -737,14 +737,12 @@ namespace blockops
                     {
                         if (!can_down)
                         {
-                            // The < 20 test is not chained to the test below it, so frame 33 is
-                            // overwritten by 34 straight away; only frames 34 and 35 ever show
-                            // while crawling.
+                            // Crawling shows frame 33 below 20, 34 up to 30, then 35.
                             if (decision_time < 20)
                             {
                                 myrectangle = 33;
                             }
-                            if (decision_time > 30)
+                            else if (decision_time > 30)
                             {
                                 myrectangle = 35;
                             }
@@ -854,10 +852,9 @@ namespace blockops
                             {
                                 target.X = pos.X;
                             }
-                            // Note the mapping is inverted compared with the skeleton: a target to
-                            // the right sets "left", and the chase code below moves left when
-                            // direction is "left".
-                            if (target.X > pos.X)
+                            // As with the skeleton, a target to the left sets "left", and the
+                            // chase code below moves left when direction is "left".
+                            if (target.X < pos.X)
                             {
                                 direction = "left";
                             }
@@ -901,7 +898,7 @@ namespace blockops
                                     target = allies[i];
                                 }
                             }
-                            if (target.X > pos.X)
+                            if (target.X < pos.X)
                             {
                                 direction = "left";
                             }

@@ -84,9 +84,9 @@ namespace blockops
                 {
                     // The join notice is drawn only in state 0, which then moves to 1. In state 1
                     // the frame is only cleared.
+                    spriteBatch.Begin();
                     if (joining_match == 0)
                     {
-                        spriteBatch.Begin();
                         spriteBatch.DrawString(title, "Attempting to Join", new Vector2(400.0f - title.MeasureString("Attempting to Join").X / 2.0f,
                             200.0f), Color.Green);
                         joining_match = 1;
@@ -97,9 +97,9 @@ namespace blockops
                     GraphicsDevice.Clear(Color.Black);
                     // The listing notice is drawn once, in state 0, before the state moves to 1.
                     // When an earlier join failed, it shows under a failure line.
+                    spriteBatch.Begin();
                     if (finding_matches == 0)
                     {
-                        spriteBatch.Begin();
                         if (fail_find)
                         {
                             spriteBatch.DrawString(title, "Failed to Join", new Vector2(400.0f - title.MeasureString("Failed to Join").X / 2.0f,
@@ -1885,9 +1885,14 @@ namespace blockops
                                         }
                                         List<scorelist> temp = new List<scorelist>();
                                         scorelist newone;
-                                        newone.name = myGamer.Gamertag.ToString();
-                                        newone.score = mykills;
-                                        temp.Add(newone);
+                                        // Without a signed-in gamer the local player has no name
+                                        // to list.
+                                        if (myGamer != null)
+                                        {
+                                            newone.name = myGamer.Gamertag.ToString();
+                                            newone.score = mykills;
+                                            temp.Add(newone);
+                                        }
                                         for (int i = 0; i < otherPlayers.Count(); i++)
                                         {
                                             if (otherPlayers[i] != null)

@@ -286,7 +286,7 @@ namespace blockops
                 case 51: return new Rectangle(612, 102, 100, 100);
                 case 52: return new Rectangle(612, 204, 100, 100);
                 case 53: return new Rectangle(612, 306, 100, 100);
-                case 54: return new Rectangle(612, 306, 100, 100);
+                case 54: return new Rectangle(612, 408, 100, 100);
                 case 55: return new Rectangle(612, 510, 100, 100);
                 // This resumes the main six-column grid on the row where tile 49 ends.
                 case 56: return new Rectangle(204, 816, 100, 100);

@@ -579,11 +579,9 @@ namespace blockops
                 if (gdirection == 3)
                 {
                     inv_source = new Vector2((int)(top_left.X + 125f + inv_hover.X * 61f), (int)(top_left.Y + 75f + (inv_hover.Y - 1f) * 61f));
-                    // The extra 78 px is decided by the source row, but it is applied to a Y built
-                    // from the hovered row.
                     if (inv_hover.Y - 1f > 1f)
                     {
-                        inv_source.Y = (int)(top_left.Y + 75f + inv_hover.Y * 61f + 78f);
+                        inv_source.Y = (int)(top_left.Y + 75f + (inv_hover.Y - 1f) * 61f + 78f);
                     }
                 }
                 if (gdirection == 4)
@@ -591,7 +589,7 @@ namespace blockops
                     inv_source = new Vector2((int)(top_left.X + 125f + inv_hover.X * 61f), (int)(top_left.Y + 75f + (inv_hover.Y + 1f) * 61f));
                     if (inv_hover.Y + 1f > 1f)
                     {
-                        inv_source.Y = (int)(top_left.Y + 75f + inv_hover.Y * 61f + 78f);
+                        inv_source.Y = (int)(top_left.Y + 75f + (inv_hover.Y + 1f) * 61f + 78f);
                     }
                 }
                 inv_destination = new Vector2((int)(top_left.X + 125f + inv_hover.X * 61f), (int)(top_left.Y + 75f + inv_hover.Y * 61f));

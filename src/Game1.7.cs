@@ -443,9 +443,7 @@ namespace blockops
 										if (gamer_exists > -1)
 										{
 											otherPlayers[gamer_exists].muzzle_time = 5;
-											// This subtracts the local muzzle_time field, not the
-											// remote player's newly set value of 5.
-											otherPlayers[gamer_exists].gunpos.X -= muzzle_time;
+											otherPlayers[gamer_exists].gunpos.X -= otherPlayers[gamer_exists].muzzle_time;
 
 											if (otherPlayers[gamer_exists].mygun < 3)
 											{
@@ -792,6 +790,18 @@ namespace blockops
 										Add_Bullet(6, new Vector2(cluster_player.bodypos.X, cluster_player.bodypos.Y), i * 0.785f, 15, SpriteEffects.None, ZOMBIE_JUMP_TIME, ((Gamer)sender).Gamertag);
 									}
 
+									break;
+								// Backup (11) and area (12) shots: two half floats, the angle
+								// byte, then the damage as a ushort.
+								case 11:
+								case 12:
+									HalfSingle packShot = new HalfSingle();
+									packShot.PackedValue = packetReader.ReadUInt16();
+									float shot_x = packShot.ToSingle();
+									packShot.PackedValue = packetReader.ReadUInt16();
+									float shot_y = packShot.ToSingle();
+									float shot_rot = (float)packetReader.ReadByte() * 6.2831855f / 256;
+									Add_Bullet(msg_type == 11 ? 16 : 4, new Vector2(shot_x, shot_y), shot_rot, 10, SpriteEffects.None, packetReader.ReadUInt16(), ((Gamer)sender).Gamertag);
 									break;
 								case 9:
 									// The spot byte is stored as sent, with no range check.

@@ -2095,10 +2095,10 @@ namespace blockops {
                                                                     networkSession.LocalGamers) {
                                                                     // the second part ensures the message does not get read more than once
                                                                     if (gamer.ToString() == myGamer.Gamertag) {
-                                                                        // Message 8 is used for backup shots: x and y as
+                                                                        // Message 11 is used for backup shots: x and y as
                                                                         // half-floats, angle byte, damage as a ushort, so
                                                                         // damage up to 65535 fits.
-                                                                        packetWriter.Write((byte)8); // we want to send damage
+                                                                        packetWriter.Write((byte)11); // we want to send damage
 
                                                                         HalfSingle test =
                                                                             new HalfSingle(bodypos.X);
@@ -2195,11 +2195,9 @@ namespace blockops {
                                                                     networkSession.LocalGamers) {
                                                                     // the second part ensures the message does not get read more than once
                                                                     if (gamer.ToString() == myGamer.Gamertag) {
-                                                                        // Message 7 here also carries an angle byte and a
-                                                                        // ushort damage. The buzzsaw writes message 7 with
-                                                                        // only a direction index, so the two layouts differ
-                                                                        // for the same type.
-                                                                        packetWriter.Write((byte)7); // we want to send damage
+                                                                        // Message 12 has the layout of message 11, for the
+                                                                        // area shots.
+                                                                        packetWriter.Write((byte)12); // we want to send damage
 
                                                                         HalfSingle test =
                                                                             new HalfSingle(bodypos.X);
@@ -3460,6 +3458,9 @@ namespace blockops {
                                                     if (lifeback > 5) {
                                                         if (life < lifemax && life > 0) {
                                                             life += 15;
+                                                            if (life > lifemax) {
+                                                                life = lifemax;
+                                                            }
                                                             lifeback = 0;
                                                         }
                                                     }

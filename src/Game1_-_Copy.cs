@@ -294,11 +294,11 @@ namespace blockops
                                 {
                                     if (gamer.ToString() == myGamer.Gamertag)
                                     {
-                                        // Packet type 8 is laid out as: position X and Y as
+                                        // Packet type 11 is laid out as: position X and Y as
                                         // half-precision floats, the angle scaled to a byte
                                         // (radians × 256 / 2π), then the damage as a ushort.
                                         // Receivers must read the fields in exactly this order.
-                                        packetWriter.Write(((byte)8));
+                                        packetWriter.Write(((byte)11));
                                         var halfSingle = new HalfSingle(bodypos.X);
                                         packetWriter.Write(halfSingle.PackedValue);
                                         halfSingle = new HalfSingle(bodypos.Y - 100);
@@ -403,9 +403,9 @@ namespace blockops
                                 {
                                     if (gamer.ToString() == myGamer.Gamertag)
                                     {
-                                        // Packet type 7 uses the same layout as type 8, but the Y
+                                        // Packet type 12 uses the same layout as type 11, but the Y
                                         // value has no -100 offset.
-                                        packetWriter.Write(((byte)7));
+                                        packetWriter.Write(((byte)12));
                                         var halfSingle = new HalfSingle(bodypos.X);
                                         packetWriter.Write(halfSingle.PackedValue);
                                         halfSingle = new HalfSingle(bodypos.Y);

@@ -115,8 +115,16 @@ namespace blockops
                     // Deserialise
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     // XmlSerializer fills the fields by name. Fields absent from an older file
-                    // stay at the default value of their type, and arrays stay null.
-                    data = (SaveGameData)serializer.Deserialize(stream);
+                    // stay at the default value of their type, and arrays stay null. A file it
+                    // cannot read leaves Save_Data as it is, and the container is still closed.
+                    try
+                    {
+                        data = (SaveGameData)serializer.Deserialize(stream);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        data = Save_Data;
+                    }
 
                 }
                 Save_Data.xp = data.xp;

@@ -137,7 +137,8 @@ namespace blockops.Tests
             foreach (object f in h.Until(() => h.Get<int[]>("medal_que").All(m => m == -1), "the medal to show")) yield return f;
             Assert.Equal(5, h.Get<int>("current_medal"));
             foreach (object f in h.Until(() => h.Get<long>("xp") > 0, "the medal's xp")) yield return f;
-            // Back held draws the score screen.
+            // Back held draws the score screen, also without a signed-in gamer.
+            h.Set("myGamer", null);
             h.Hold(Btn.Back);
             foreach (object f in h.Frames(10)) yield return f;
             h.Hold(Btn.Back, false);

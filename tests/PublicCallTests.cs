@@ -16,16 +16,24 @@ namespace blockops.Tests
             enemy.Reset(new Vector2(100, 200), "ant2");
             Assert.Equal((1400, 170, 45, 151, 6f), (enemy.life, enemy.damage, enemy.armor, enemy.myrectangle, enemy.xspeed));
             Assert.Equal(new Vector2(100, 200), enemy.pos);
-            // A skeleton on open ground picks the nearest ally (-100 marks an empty slot) and walks to it.
+            // A skeleton on open ground picks the nearest ally (-100 marks an empty slot) as it fades in, and walks to it.
             enemy.Reset(new Vector2(100, 200), "skeleton");
             enemy.can_left = enemy.can_right = true;
             enemy.can_down = enemy.can_up = false;
             Vector2[] allies = { new Vector2(900, 200), new Vector2(-100, 0), new Vector2(300, 200), new Vector2(-100, 0) };
-            for (int frame = 0; frame < 100; frame++) enemy.Update(allies);
+            for (int frame = 0; frame < 10; frame++) enemy.Update(allies);
             Assert.Equal(allies[2], enemy.target);
             float x = enemy.pos.X;
             for (int frame = 0; frame < 50; frame++) enemy.Update(allies);
             Assert.True(enemy.pos.X > x, "skeleton from " + x + " to " + enemy.pos);
+            // A slimeknight fades in with its aggro flag set, then chases the nearest ally.
+            enemy.Reset(new Vector2(100, 200), "slimeknight");
+            enemy.Update(allies);
+            Assert.True(enemy.decision_helper);
+            for (int frame = 0; frame < 130; frame++) enemy.Update(allies);
+            x = enemy.pos.X;
+            for (int frame = 0; frame < 20; frame++) enemy.Update(allies);
+            Assert.True(enemy.pos.X > x, "slimeknight from " + x + " to " + enemy.pos);
         }
 
         [Fact] public void InventoryAndVaultMoveAndCompareItems() { Harness.Run(GetType(), nameof(Inventory)); }
@@ -56,6 +64,7 @@ namespace blockops.Tests
             h.Game.transfer_vault(0, 5);
             Assert.Equal("Pistol", vault[5].name);
             Assert.Equal("", inventory[0].name);
+            Assert.Equal(new Rectangle(612, 408, 100, 100), h.Game.get_terrain_rectangle(54));
             yield break;
         }
     }

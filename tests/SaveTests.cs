@@ -20,6 +20,22 @@ namespace blockops.Tests
             Harness.Run(GetType(), nameof(LoadoutIsBack), data);
         }
 
+        [Fact]
+        public void ASaveCutOffWhileWrittenLeavesTheDefaults()
+        {
+            string data = Directory.CreateTempSubdirectory("blockops").FullName;
+            Directory.CreateDirectory(Path.Combine(data, "blockops", "BOSAVE"));
+            File.WriteAllText(Path.Combine(data, "blockops", "BOSAVE", "BOSAVE"), "");
+            Harness.Run(GetType(), nameof(DefaultsLoad), data);
+        }
+
+        public static IEnumerable DefaultsLoad(Harness h)
+        {
+            Guide.SimulateTrialMode = false;
+            foreach (object f in h.Start()) yield return f;
+            Assert.Equal((4, -1), (h.Get<int>("unlocks"), h.Get<int>("perk1")));
+        }
+
         public static IEnumerable ChangeLoadout(Harness h)
         {
             Guide.SimulateTrialMode = false;
