@@ -14,7 +14,7 @@ namespace blockops
         SIGNS1, EYELID, FIREBALL, PIPE, GRASS, STPPOINT, STPBASE, STPJUMP, MECHANICAL, PORTJUMP, ARROW_BTN
     }
 
-    /// <summary>Perk ids used by name; they index perks (Game1.3.cs).</summary>
+    /// <summary>Perk ids used by name; they index perks (Game1.LoadStuff.cs).</summary>
     public static class UiPerkShp
     {
         public const int FIRSTSTRIKE = 3; // "First Strike"

@@ -39,7 +39,7 @@ namespace blockops.Tests
                 }
             }
 
-            /// <summary>A type-1 state message, laid out as Game1.9.cs writes it.</summary>
+            /// <summary>A type-1 state message, laid out as Game1.Update.cs writes it.</summary>
             public void SendState(Vector2 pos, int kills, bool facingRight, byte special = 255)
             {
                 if (special != 255)
