@@ -713,7 +713,7 @@ namespace blockops
                                 spriteBatch.Begin();
                                 if (!already_readied)
                                 {
-                                    spriteBatch.Draw(lobbies, new Rectangle((int)(400 - lobby_rectangles[3].Width / 2), (int)(480 - lobby_rectangles[3].Height), lobby_rectangles[3].Width, lobby_rectangles[3].Height), lobby_rectangles[3],
+                                    spriteBatch.Draw(lobbies, new Rectangle(400 - lobby_rectangles[3].Width / 2, 480 - lobby_rectangles[3].Height, lobby_rectangles[3].Width, lobby_rectangles[3].Height), lobby_rectangles[3],
                                                 Color.White * 0.6f);
 
                                     // The mode banner uses the same coding as the session
@@ -748,12 +748,12 @@ namespace blockops
                                                 50.0f), Color.White);
                                             if (current_level < -3)
                                             {
-                                                spriteBatch.Draw(lobbies, new Rectangle((int)(400 - lobby_rectangles[2].Width / 2), (int)(480 - lobby_rectangles[2].Height), lobby_rectangles[2].Width, lobby_rectangles[2].Height), lobby_rectangles[2],
+                                                spriteBatch.Draw(lobbies, new Rectangle(400 - lobby_rectangles[2].Width / 2, 480 - lobby_rectangles[2].Height, lobby_rectangles[2].Width, lobby_rectangles[2].Height), lobby_rectangles[2],
                                                 Color.White * 0.6f);
                                             }
                                             else
                                             {
-                                                spriteBatch.Draw(lobbies, new Rectangle((int)(400 - lobby_rectangles[1].Width / 2), (int)(480 - lobby_rectangles[1].Height), lobby_rectangles[1].Width, lobby_rectangles[1].Height), lobby_rectangles[1],
+                                                spriteBatch.Draw(lobbies, new Rectangle(400 - lobby_rectangles[1].Width / 2, 480 - lobby_rectangles[1].Height, lobby_rectangles[1].Width, lobby_rectangles[1].Height), lobby_rectangles[1],
                                                 Color.White * 0.6f);
                                             }
                                         }
@@ -767,7 +767,7 @@ namespace blockops
                                     {
                                         spriteBatch.DrawString(text, "You Survived " + current_level + " Levels", new Vector2(400.0f - text.MeasureString("You Survived " + current_level + " Levels").X / 2.0f,
                                                 50.0f), Color.White);
-                                        spriteBatch.Draw(lobbies, new Rectangle((int)(400 - lobby_rectangles[0].Width / 2), (int)(480 - lobby_rectangles[0].Height), lobby_rectangles[0].Width, lobby_rectangles[0].Height), lobby_rectangles[0],
+                                        spriteBatch.Draw(lobbies, new Rectangle(400 - lobby_rectangles[0].Width / 2, 480 - lobby_rectangles[0].Height, lobby_rectangles[0].Width, lobby_rectangles[0].Height), lobby_rectangles[0],
                                         Color.White * 0.6f);
                                     }
                                 }
@@ -1118,12 +1118,12 @@ namespace blockops
                                         drawpos.Y -= direction.Y;
                                         if (!contested)
                                         {
-                                            spriteBatch.Draw(planets, drawpos, planets_rectangles[1], Color.White * 0.5f, 0.0f, new Vector2((float)(planets_rectangles[1].Width / 2), (float)(planets_rectangles[1].Height / 2)),
+                                            spriteBatch.Draw(planets, drawpos, planets_rectangles[1], Color.White * 0.5f, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                         0.25f, SpriteEffects.None, 1.0f);
                                         }
                                         else
                                         {
-                                            spriteBatch.Draw(planets, drawpos, planets_rectangles[1], Color.Orange * 0.5f, 0.0f, new Vector2((float)(planets_rectangles[1].Width / 2), (float)(planets_rectangles[1].Height / 2)),
+                                            spriteBatch.Draw(planets, drawpos, planets_rectangles[1], Color.Orange * 0.5f, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                         0.25f, SpriteEffects.None, 1.0f);
                                         }
                                     }
@@ -1136,18 +1136,18 @@ namespace blockops
                                         // and is not contested. When contested it is orange.
                                         if (Vector2.Distance(bodypos, flagpos) <= 200)
                                         {
-                                            spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.Blue, 0.0f, new Vector2((float)(planets_rectangles[1].Width / 2), (float)(planets_rectangles[1].Height / 2)),
+                                            spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.Blue, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                          0.5f, SpriteEffects.None, 1.0f);
                                         }
                                         else
                                         {
-                                            spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.White, 0.0f, new Vector2((float)(planets_rectangles[1].Width / 2), (float)(planets_rectangles[1].Height / 2)),
+                                            spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.White, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                          0.5f, SpriteEffects.None, 1.0f);
                                         }
                                     }
                                     else
                                     {
-                                        spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.Orange, 0.0f, new Vector2((float)(planets_rectangles[1].Width / 2), (float)(planets_rectangles[1].Height / 2)),
+                                        spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.Orange, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                   0.5f, SpriteEffects.None, 1.0f);
                                     }
                                 }
@@ -1369,7 +1369,7 @@ namespace blockops
                                                             direction.Y = 35 * (float)Math.Sin(angle);
                                                             drawpos.X -= direction.X;
                                                             drawpos.Y -= direction.Y;
-                                                            spriteBatch.Draw(buttons, drawpos, new Rectangle(79, 96, 54, 102), Color.White * 0.5f, (float)angle, new Vector2((float)(new Rectangle(79, 96, 54, 102).Width / 2), (float)(new Rectangle(79, 96, 54, 102).Height / 2)),
+                                                            spriteBatch.Draw(buttons, drawpos, new Rectangle(79, 96, 54, 102), Color.White * 0.5f, (float)angle, new Vector2(new Rectangle(79, 96, 54, 102).Width / 2, new Rectangle(79, 96, 54, 102).Height / 2),
                                         0.5f, SpriteEffects.None, 1.0f);
                                                         }
                                                     }
@@ -1401,23 +1401,23 @@ namespace blockops
                                                         // the muzzle is kicking.
                                                         if (otherPlayers[i].running < 30 && otherPlayers[i].muzzle_time == 0)
                                                         {
-                                                            otherPlayers[i].gunpos.Y = (int)(otherPlayers[i].running / 5);
-                                                            otherPlayers[i].gunpos.X = (int)(otherPlayers[i].running / 5);
-                                                            otherPlayers[i].headpos.Y = (int)(otherPlayers[i].running / 5 / 2);
-                                                            otherPlayers[i].headpos.X = (int)(otherPlayers[i].running / 5 / 2);
+                                                            otherPlayers[i].gunpos.Y = otherPlayers[i].running / 5;
+                                                            otherPlayers[i].gunpos.X = otherPlayers[i].running / 5;
+                                                            otherPlayers[i].headpos.Y = otherPlayers[i].running / 5 / 2;
+                                                            otherPlayers[i].headpos.X = otherPlayers[i].running / 5 / 2;
                                                         }
                                                         else if (otherPlayers[i].muzzle_time == 0)
                                                         {
-                                                            otherPlayers[i].gunpos.Y = (int)(12 - otherPlayers[i].running / 5);
-                                                            otherPlayers[i].gunpos.X = (int)(12 - otherPlayers[i].running / 5);
-                                                            otherPlayers[i].headpos.Y = (int)(6 - otherPlayers[i].running / 5 / 2);
-                                                            otherPlayers[i].headpos.X = (int)(6 - otherPlayers[i].running / 5 / 2);
+                                                            otherPlayers[i].gunpos.Y = 12 - otherPlayers[i].running / 5;
+                                                            otherPlayers[i].gunpos.X = 12 - otherPlayers[i].running / 5;
+                                                            otherPlayers[i].headpos.Y = 6 - otherPlayers[i].running / 5 / 2;
+                                                            otherPlayers[i].headpos.X = 6 - otherPlayers[i].running / 5 / 2;
                                                         }
                                                         otherPlayers[i].gunpos.X -= otherPlayers[i].muzzle_time;
                                                     }
                                                     else
                                                     {
-                                                        otherPlayers[i].gunpos = new Vector2((float)otherPlayers[i].muzzle_time, 0.0f);
+                                                        otherPlayers[i].gunpos = new Vector2(otherPlayers[i].muzzle_time, 0.0f);
                                                         otherPlayers[i].headpos = new Vector2(0.0f, 0.0f);
                                                         otherPlayers[i].mylegs = 0;
                                                     }

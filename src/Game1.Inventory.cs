@@ -244,7 +244,7 @@ namespace blockops
         public void get_totals()
         {
             float KKK = 100;
-            KKK = (float)life / (float)lifemax;
+            KKK = life / (float)lifemax;
             get_gun_ammo_max(mygun.id);
             get_gun_attributes_to_reload(mygun.id);
             myspeed = 3;

@@ -64,9 +64,9 @@ namespace blockops
 										// are exact only up to 2048; from 2048 to 4096 they snap
 										// to steps of 2, so a far coordinate can land a unit off.
 										packHalf.PackedValue = packetReader.ReadUInt16();
-										temp_player.bodypos.X = (float)packHalf.ToSingle();
+										temp_player.bodypos.X = packHalf.ToSingle();
 										packHalf.PackedValue = packetReader.ReadUInt16();
-										temp_player.bodypos.Y = (float)packHalf.ToSingle();
+										temp_player.bodypos.Y = packHalf.ToSingle();
 
 										temp_player.life = packetReader.ReadByte();
 
@@ -120,7 +120,7 @@ namespace blockops
 										byte tiny_rot = 0;
 
 										tiny_rot = packetReader.ReadByte();
-										float byte_rot = (float)tiny_rot * 6.2831855f / 256;
+										float byte_rot = tiny_rot * 6.2831855f / 256;
 
 										temp_player.gunrot = byte_rot;
 										temp_player.theGamer = sender;
@@ -149,7 +149,7 @@ namespace blockops
 										if (gamer_exists == -1)
 										{
 											Add_Temp_Camera(temp_player);
-											Add_Message(((Gamer)temp_player.theGamer).Gamertag + " joined the fight.");
+											Add_Message(temp_player.theGamer.Gamertag + " joined the fight.");
 										}
 										else
 										{
@@ -406,7 +406,7 @@ namespace blockops
 										byte tiny_rot = 0;
 
 										tiny_rot = packetReader.ReadByte();
-										float byte_rot = (float)tiny_rot * 6.2831855f / 256;
+										float byte_rot = tiny_rot * 6.2831855f / 256;
 
 										temp_player.gunrot = byte_rot;
 
@@ -478,64 +478,64 @@ namespace blockops
 												// around the aim.
 												if (otherPlayers[gamer_exists].mygun == 0)
 												{
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot + 0.15f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot - 0.15f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot + 0.06f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot - 0.06f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot + 0.15f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot - 0.15f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot + 0.06f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot - 0.06f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 1)
 												{
-													Add_Bullet(1, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(1, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 2)
 												{
-													Add_Bullet(2, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(2, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 3)
 												{
 													// Gun 3 bullets are created with 0 where other guns
 													// pass 10.
-													Add_Bullet(3, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), temp_player.gunrot, 0, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(3, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), temp_player.gunrot, 0, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 4)
 												{
-													Add_Bullet(7, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y + 5), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(7, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X + 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y + 5), temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 											}
 											else
 											{
 												if (otherPlayers[gamer_exists].mygun == 0)
 												{
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot + 0.15f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot - 0.15f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot + 0.06f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
-													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot - 0.06f, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot + 0.15f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot - 0.15f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot + 0.06f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
+													Add_Bullet(0, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot - 0.06f, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 1)
 												{
-													Add_Bullet(1, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(1, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 2)
 												{
-													Add_Bullet(2, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(2, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 3)
 												{
-													Add_Bullet(3, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), 3.14f + temp_player.gunrot, 0, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(3, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y - 15), 3.14f + temp_player.gunrot, 0, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 
 												if (otherPlayers[gamer_exists].mygun == 4)
 												{
-													Add_Bullet(7, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y + 5), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, ((Gamer)sender).Gamertag);
+													Add_Bullet(7, new Vector2(otherPlayers[gamer_exists].gunpos.X + lerp_bodypos.X - 10, otherPlayers[gamer_exists].gunpos.Y + lerp_bodypos.Y + 5), 3.14f + temp_player.gunrot, 10, SpriteEffects.None, from_weapon, sender.Gamertag);
 												}
 											}
 
@@ -730,14 +730,14 @@ namespace blockops
 									grenade_player.theGamer = sender;
 									HalfSingle packGrenade = new HalfSingle();
 									packGrenade.PackedValue = packetReader.ReadUInt16();
-									grenade_player.bodypos.X = (float)packGrenade.ToSingle();
+									grenade_player.bodypos.X = packGrenade.ToSingle();
 									packGrenade.PackedValue = packetReader.ReadUInt16();
-									grenade_player.bodypos.Y = (float)packGrenade.ToSingle();
+									grenade_player.bodypos.Y = packGrenade.ToSingle();
 
 									// The grenade position comes only from the packet, and the
 									// grenade uses ZOMBIE_JUMP_TIME in the slot where shots pass
 									// their weapon byte.
-									Add_Bullet(5, new Vector2(grenade_player.bodypos.X, grenade_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, ((Gamer)sender).Gamertag);
+									Add_Bullet(5, new Vector2(grenade_player.bodypos.X, grenade_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
 									break;
 								case 6:
 									if (sender != null)
@@ -746,11 +746,11 @@ namespace blockops
 										spin_player.theGamer = sender;
 										HalfSingle packSpin = new HalfSingle();
 										packSpin.PackedValue = packetReader.ReadUInt16();
-										spin_player.bodypos.X = (float)packSpin.ToSingle();
+										spin_player.bodypos.X = packSpin.ToSingle();
 										packSpin.PackedValue = packetReader.ReadUInt16();
-										spin_player.bodypos.Y = (float)packSpin.ToSingle();
+										spin_player.bodypos.Y = packSpin.ToSingle();
 
-										Add_Bullet(8, new Vector2(spin_player.bodypos.X, spin_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, ((Gamer)sender).Gamertag);
+										Add_Bullet(8, new Vector2(spin_player.bodypos.X, spin_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
 									}
 
 									break;
@@ -761,16 +761,16 @@ namespace blockops
 										flag_player.theGamer = sender;
 										HalfSingle packFlag = new HalfSingle();
 										packFlag.PackedValue = packetReader.ReadUInt16();
-										flag_player.bodypos.X = (float)packFlag.ToSingle();
+										flag_player.bodypos.X = packFlag.ToSingle();
 										packFlag.PackedValue = packetReader.ReadUInt16();
-										flag_player.bodypos.Y = (float)packFlag.ToSingle();
+										flag_player.bodypos.Y = packFlag.ToSingle();
 
 										// The arc byte is multiplied by 0.785, about π/4, so it
 										// picks one of eight directions. For example, 2 gives 1.57
 										// rad.
 										int flag_arc = packetReader.ReadByte();
 
-										Add_Bullet(4, new Vector2(flag_player.bodypos.X, flag_player.bodypos.Y), flag_arc * 0.785f, 15, SpriteEffects.None, 100, ((Gamer)sender).Gamertag);
+										Add_Bullet(4, new Vector2(flag_player.bodypos.X, flag_player.bodypos.Y), flag_arc * 0.785f, 15, SpriteEffects.None, 100, sender.Gamertag);
 									}
 
 									break;
@@ -779,15 +779,15 @@ namespace blockops
 									cluster_player.theGamer = sender;
 									HalfSingle packCluster = new HalfSingle();
 									packCluster.PackedValue = packetReader.ReadUInt16();
-									cluster_player.bodypos.X = (float)packCluster.ToSingle();
+									cluster_player.bodypos.X = packCluster.ToSingle();
 									packCluster.PackedValue = packetReader.ReadUInt16();
-									cluster_player.bodypos.Y = (float)packCluster.ToSingle();
+									cluster_player.bodypos.Y = packCluster.ToSingle();
 
 									// Eight bullets spread 0.785 rad apart, making a full ring
 									// around the cluster point.
 									for (int i = 0; i < 8; i++)
 									{
-										Add_Bullet(6, new Vector2(cluster_player.bodypos.X, cluster_player.bodypos.Y), i * 0.785f, 15, SpriteEffects.None, ZOMBIE_JUMP_TIME, ((Gamer)sender).Gamertag);
+										Add_Bullet(6, new Vector2(cluster_player.bodypos.X, cluster_player.bodypos.Y), i * 0.785f, 15, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
 									}
 
 									break;
@@ -800,8 +800,8 @@ namespace blockops
 									float shot_x = packShot.ToSingle();
 									packShot.PackedValue = packetReader.ReadUInt16();
 									float shot_y = packShot.ToSingle();
-									float shot_rot = (float)packetReader.ReadByte() * 6.2831855f / 256;
-									Add_Bullet(msg_type == 11 ? 16 : 4, new Vector2(shot_x, shot_y), shot_rot, 10, SpriteEffects.None, packetReader.ReadUInt16(), ((Gamer)sender).Gamertag);
+									float shot_rot = packetReader.ReadByte() * 6.2831855f / 256;
+									Add_Bullet(msg_type == 11 ? 16 : 4, new Vector2(shot_x, shot_y), shot_rot, 10, SpriteEffects.None, packetReader.ReadUInt16(), sender.Gamertag);
 									break;
 								case 9:
 									// The spot byte is stored as sent, with no range check.
@@ -859,9 +859,9 @@ namespace blockops
 									{
 										HalfSingle packBot = new HalfSingle();
 										packBot.PackedValue = packetReader.ReadUInt16();
-										zombies[i].bodypos.X = (float)packBot.ToSingle();
+										zombies[i].bodypos.X = packBot.ToSingle();
 										packBot.PackedValue = packetReader.ReadUInt16();
-										zombies[i].bodypos.Y = (float)packBot.ToSingle();
+										zombies[i].bodypos.Y = packBot.ToSingle();
 
 										// Facing is taken from movement since oldpos. No
 										// horizontal movement counts as moving left.

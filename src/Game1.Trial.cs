@@ -243,7 +243,7 @@ namespace blockops
                 backup -= 1;
                 if (backup % LIFEBACK_AMT == 0)
                 {
-                    int this_damage = (int)(((float)damage) * 0.85f);
+                    int this_damage = (int)(damage * 0.85f);
                     if (this_damage < 1)
                     {
                         this_damage = 1;
@@ -257,7 +257,7 @@ namespace blockops
                         {
                         if ((int)(this_damage * 1.5f) > 1)
                         {
-                            this_damage +=(int)(((float)this_damage) * 1.5f);
+                            this_damage +=(int)(this_damage * 1.5f);
                         }
                         else
                         {
@@ -271,12 +271,12 @@ namespace blockops
                     if (reverse == SpriteEffects.FlipHorizontally)
                     {
                         angle = 0.7f;
-                        angle += (float)R.Next(-3, 4) * 0.1f;
+                        angle += R.Next(-3, 4) * 0.1f;
                     }
                     else
                     {
                         angle = 2.4f;
-                        angle += (float)R.Next(-3, 4) * 0.1f;
+                        angle += R.Next(-3, 4) * 0.1f;
                     }
                     if (life > 0)
                     {
@@ -370,7 +370,7 @@ namespace blockops
                 aoe -= 1;
                 if (aoe % 5 == 0)
                 {
-                    int this_damage = (int)(((float)damage) * 0.85f);
+                    int this_damage = (int)(damage * 0.85f);
                     if (passive_amounts[4] > 0)
                     {
                         if (R.Next(0,101)<=passive_amounts[4])
@@ -379,7 +379,7 @@ namespace blockops
                         // 10 becomes 10 + 5 = 15.
                         if ((int)(this_damage * 1.5f) > 1)
                         {
-                            this_damage +=(int)(((float)this_damage) * 0.5f);
+                            this_damage +=(int)(this_damage * 0.5f);
                         }
                         else
                         {
@@ -1219,7 +1219,7 @@ namespace blockops
 
             // Game time is scaled by `passive_amounts[3]` × 5%, so a value of 4 makes the
             // per-second ticks run 20% faster.
-            current_timer += (float)gameTime.ElapsedGameTime.TotalSeconds + ((float)gameTime.ElapsedGameTime.TotalSeconds * ((float)passive_amounts[3]*0.05f));
+            current_timer += (float)gameTime.ElapsedGameTime.TotalSeconds + ((float)gameTime.ElapsedGameTime.TotalSeconds * (passive_amounts[3] * 0.05f));
             if (current_timer > 1)
             {
                 // Subtracting 1 rather than resetting to 0 keeps the leftover fraction, so the
