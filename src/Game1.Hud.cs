@@ -51,7 +51,7 @@ public void drawTrial(){
 					// through.
 					if (map[i, j] > 0)
 					{
-						spriteBatch.Draw(terrains, new Rectangle(i * 100, j * 100, get_terrain_rectangle(map[i, j] - 1).Width, get_terrain_rectangle(map[i, j] - 1).Height), new Rectangle?(get_terrain_rectangle(map[i, j] - 1)), Color.White);
+						spriteBatch.Draw(terrains, new Rectangle(i * 100, j * 100, get_terrain_rectangle(map[i, j] - 1).Width, get_terrain_rectangle(map[i, j] - 1).Height), get_terrain_rectangle(map[i, j] - 1), Color.White);
 					}
 					else
 					{
@@ -72,7 +72,7 @@ public void drawTrial(){
 								backmap[i, j] = 21;
 							}
 						}
-						spriteBatch.Draw(terrains, new Rectangle(i * 100, j * 100, get_terrain_rectangle(backmap[i, j] - 1).Width, get_terrain_rectangle(backmap[i, j] - 1).Height), new Rectangle?(get_terrain_rectangle(backmap[i, j] - 1)), Color.White);
+						spriteBatch.Draw(terrains, new Rectangle(i * 100, j * 100, get_terrain_rectangle(backmap[i, j] - 1).Width, get_terrain_rectangle(backmap[i, j] - 1).Height), get_terrain_rectangle(backmap[i, j] - 1), Color.White);
 					}
 				}
 			}
@@ -101,17 +101,17 @@ public void drawTrial(){
 			{
 				// The legs and body flip with reverse, but the head and gun flip with gun_reverse,
 				// so aiming can face the other way from walking.
-				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), new Rectangle?(legs_rectangles[mylegs]), Color.White * myblink, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
-				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), new Rectangle?(get_bodies_rectangle(mybody)), Color.White * myblink, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
-				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), new Rectangle?(get_heads_rectangle(myhead)), Color.White * myblink, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
-				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), new Rectangle?(get_guns_rectangle(mygun.image)), Color.White * myblink, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
+				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
+				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), get_heads_rectangle(myhead), Color.White * myblink, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * myblink, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
 			}
 			else
 			{
-				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), new Rectangle?(legs_rectangles[mylegs]), Color.White * 0.33f, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
-				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), new Rectangle?(get_bodies_rectangle(mybody)), Color.White * 0.33f, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
-				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), new Rectangle?(get_heads_rectangle(myhead)), Color.White * 0.33f, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
-				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), new Rectangle?(get_guns_rectangle(mygun.image)), Color.White * 0.33f, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * 0.33f, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
+				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * 0.33f, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
+				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), get_heads_rectangle(myhead), Color.White * 0.33f, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * 0.33f, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
 			}
 		}
 		else
@@ -121,19 +121,19 @@ public void drawTrial(){
 			// the living case.
 			if (draw_[0])
 			{
-				spriteBatch.Draw(legs, new Rectangle((int)legpos.X, (int)legpos.Y, legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), new Rectangle?(legs_rectangles[mylegs]), Color.White * myblink, rot_[0], new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(legs, new Rectangle((int)legpos.X, (int)legpos.Y, legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, rot_[0], new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), SpriteEffects.None, 1f);
 			}
 			if (draw_[1])
 			{
-				spriteBatch.Draw(bodies, new Rectangle((int)bodypos.X, (int)bodypos.Y, get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), new Rectangle?(get_bodies_rectangle(mybody)), Color.White * myblink, rot_[1], new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(bodies, new Rectangle((int)bodypos.X, (int)bodypos.Y, get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, rot_[1], new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), SpriteEffects.None, 1f);
 			}
 			if (draw_[2])
 			{
-				spriteBatch.Draw(heads, new Rectangle((int)headpos.X, (int)headpos.Y, get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), new Rectangle?(get_heads_rectangle(myhead)), Color.White * myblink, rot_[2], new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(heads, new Rectangle((int)headpos.X, (int)headpos.Y, get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), get_heads_rectangle(myhead), Color.White * myblink, rot_[2], new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), SpriteEffects.None, 1f);
 			}
 			if (draw_[3])
 			{
-				spriteBatch.Draw(guns, new Rectangle((int)gunpos.X, (int)gunpos.Y, get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), new Rectangle?(get_guns_rectangle(mygun.image)), Color.White * myblink, rot_[3], new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(guns, new Rectangle((int)gunpos.X, (int)gunpos.Y, get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * myblink, rot_[3], new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), SpriteEffects.None, 1f);
 			}
 		}
 		// Inactive bullets stay in the list and are only skipped, so list length is not a
@@ -149,16 +149,16 @@ public void drawTrial(){
 					// 30 gives 0.9 and timer 10 gives 0.3.
 					if (bullet[i].timer > 30)
 					{
-						spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), new Rectangle?(bullets_rectangles[bullet[i].type]), Color.White, bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
+						spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), bullets_rectangles[bullet[i].type], Color.White, bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
 					}
 					else
 					{
-						spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), new Rectangle?(bullets_rectangles[bullet[i].type]), Color.White * (bullet[i].timer * 3f * 0.01f), bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
+						spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), bullets_rectangles[bullet[i].type], Color.White * (bullet[i].timer * 3f * 0.01f), bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
 					}
 				}
 				else
 				{
-					spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), new Rectangle?(bullets_rectangles[bullet[i].type]), Color.White * 0.33f, bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
+					spriteBatch.Draw(bullets, new Rectangle((int)bullet[i].pos.X, (int)bullet[i].pos.Y, bullets_rectangles[bullet[i].type].Width, bullets_rectangles[bullet[i].type].Height), bullets_rectangles[bullet[i].type], Color.White * 0.33f, bullet[i].rot, new Vector2(bullets_rectangles[bullet[i].type].Width / 2, bullets_rectangles[bullet[i].type].Height / 2), bullet[i].reverse, 1f);
 				}
 			}
 		}
@@ -169,7 +169,7 @@ public void drawTrial(){
 			if (blood[chunk].active)
 			{
 				// Blood alpha is fading / 100, so fading 100 is fully opaque.
-				spriteBatch.Draw(bloods, new Rectangle((int)blood[chunk].pos.X, (int)blood[chunk].pos.Y, bloods_rectangles[blood[chunk].myrectangle].Width, bloods_rectangles[blood[chunk].myrectangle].Height), new Rectangle?(bloods_rectangles[blood[chunk].myrectangle]), Color.White * (blood[chunk].fading * 0.01f), blood[chunk].rot, new Vector2(bloods_rectangles[blood[chunk].myrectangle].Width / 2, bloods_rectangles[blood[chunk].myrectangle].Height / 2), blood[chunk].reverse, 1f);
+				spriteBatch.Draw(bloods, new Rectangle((int)blood[chunk].pos.X, (int)blood[chunk].pos.Y, bloods_rectangles[blood[chunk].myrectangle].Width, bloods_rectangles[blood[chunk].myrectangle].Height), bloods_rectangles[blood[chunk].myrectangle], Color.White * (blood[chunk].fading * 0.01f), blood[chunk].rot, new Vector2(bloods_rectangles[blood[chunk].myrectangle].Width / 2, bloods_rectangles[blood[chunk].myrectangle].Height / 2), blood[chunk].reverse, 1f);
 			}
 		}
 		
@@ -191,16 +191,16 @@ public void drawTrial(){
 							debris[index].active = false;
 							debris[index].fading = 0f;
 						}
-						spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), new Rectangle?(debris_rectangles[debris[index].myrectangle]), Color.White * 0.33f, debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);						
+						spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), debris_rectangles[debris[index].myrectangle], Color.White * 0.33f, debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);						
 					}
 					else
 					{
-						spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), new Rectangle?(debris_rectangles[debris[index].myrectangle]), Color.White * (debris[index].fading * 0.01f), debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);
+						spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), debris_rectangles[debris[index].myrectangle], Color.White * (debris[index].fading * 0.01f), debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);
 					}
 				}
 				else
 				{
-					spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), new Rectangle?(debris_rectangles[debris[index].myrectangle]), Color.White * (debris[index].fading * 0.01f), debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);
+					spriteBatch.Draw(debris_texture, new Rectangle((int)debris[index].pos.X, (int)debris[index].pos.Y, debris_rectangles[debris[index].myrectangle].Width, debris_rectangles[debris[index].myrectangle].Height), debris_rectangles[debris[index].myrectangle], Color.White * (debris[index].fading * 0.01f), debris[index].rot, new Vector2(debris_rectangles[debris[index].myrectangle].Width / 2, debris_rectangles[debris[index].myrectangle].Height / 2), debris[index].reverse, 1f);
 				}
 			}
 		}
@@ -272,7 +272,7 @@ public void drawTrial(){
 			{
 				// Rotating by -1.57 radians stands each bullet sprite upright. Width and height
 				// scale by 2 and 4 before the turn.
-				spriteBatch.Draw(bullets, new Rectangle((int)top_left.X + 610 + i % LIFEBACK_AMT * LIFEBACK_AMT, (int)top_left.Y + 75 + (i - i % LIFEBACK_AMT) / LIFEBACK_AMT * 5, bullets_rectangles[mygun.id].Width * 2, bullets_rectangles[mygun.id].Height * 4), new Rectangle?(bullets_rectangles[mygun.id]), Color.White * 0.85f, -1.57f, new Vector2(bullets_rectangles[mygun.id].Width / 2, bullets_rectangles[mygun.id].Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(bullets, new Rectangle((int)top_left.X + 610 + i % LIFEBACK_AMT * LIFEBACK_AMT, (int)top_left.Y + 75 + (i - i % LIFEBACK_AMT) / LIFEBACK_AMT * 5, bullets_rectangles[mygun.id].Width * 2, bullets_rectangles[mygun.id].Height * 4), bullets_rectangles[mygun.id], Color.White * 0.85f, -1.57f, new Vector2(bullets_rectangles[mygun.id].Width / 2, bullets_rectangles[mygun.id].Height / 2), SpriteEffects.None, 1f);
 			}
 		}
 		//special1
@@ -356,12 +356,12 @@ public void draw_perk(int id, Vector2 pos, bool half)
 	{
 		if (!half)
 		{
-			this.spriteBatch.Draw(this.perk_image, pos, new Rectangle?(this.perks[id].image), Color.White, 0f, new Vector2(this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
+			this.spriteBatch.Draw(this.perk_image, pos, this.perks[id].image, Color.White, 0f, new Vector2(this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
 			return;
 		}
 		// The origin is given in source-rectangle pixels, so pos stays the icon center even when
 		// the destination is halved.
-		this.spriteBatch.Draw(this.perk_image, new Rectangle((int)pos.X, (int)pos.Y, this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), new Rectangle?(this.perks[id].image), Color.White * 0.5f, 0f, new Vector2(this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), SpriteEffects.None, 1f);
+		this.spriteBatch.Draw(this.perk_image, new Rectangle((int)pos.X, (int)pos.Y, this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), this.perks[id].image, Color.White * 0.5f, 0f, new Vector2(this.perks[id].image.Width / 2, this.perks[id].image.Height / 2), SpriteEffects.None, 1f);
 	}
 }
 
@@ -371,7 +371,7 @@ public void draw_perk(int id, Vector2 pos, bool half)
 /// </summary>
 public void draw_medal(int id, Vector2 pos)
 {
-	this.spriteBatch.Draw(this.medal_image, pos, new Rectangle?(this.medals[id].image), Color.White * (medal_timer * 0.01f), 0f, new Vector2(this.medals[id].image.Width / 2, this.medals[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
+	this.spriteBatch.Draw(this.medal_image, pos, this.medals[id].image, Color.White * (medal_timer * 0.01f), 0f, new Vector2(this.medals[id].image.Width / 2, this.medals[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
 }
 
 /// <summary>
@@ -383,10 +383,10 @@ public void draw_special(int id, Vector2 pos, Color tint, bool half)
 	{
 		if (!half)
 		{
-			this.spriteBatch.Draw(this.special_image, pos, new Rectangle?(this.specials[id].image), tint, 0f, new Vector2(this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
+			this.spriteBatch.Draw(this.special_image, pos, this.specials[id].image, tint, 0f, new Vector2(this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), 1f, SpriteEffects.None, 1f);
 			return;
 		}
-		this.spriteBatch.Draw(this.special_image, new Rectangle((int)pos.X, (int)pos.Y, this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), new Rectangle?(this.specials[id].image), tint, 0f, new Vector2(this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), SpriteEffects.None, 1f);
+		this.spriteBatch.Draw(this.special_image, new Rectangle((int)pos.X, (int)pos.Y, this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), this.specials[id].image, tint, 0f, new Vector2(this.specials[id].image.Width / 2, this.specials[id].image.Height / 2), SpriteEffects.None, 1f);
 	}
 }
 

@@ -138,8 +138,7 @@ namespace blockops
         /// </summary>
         public Rectangle get_bodies_rectangle(int which_body)
         {
-            int fuckit = which_body;
-            switch (fuckit)
+            switch (which_body)
             {
                 case 0:
                     return new Rectangle(0, 0, 7, 24);
