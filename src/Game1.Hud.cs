@@ -27,7 +27,7 @@ public void drawTrial(){
 	{
 		// Converts the body position to a 100-pixel tile index, e.g. 250.7 gives 250.7 - 50.7 =
 		// 200, then tile 2. C# % keeps the sign, so -30 gives -30 - (-30) = 0, tile 0, not -1.
-		Vector2 vector = new Vector2((int)(bodypos.X - bodypos.X % 100f) / 100, (int)(bodypos.Y - bodypos.Y % 100f) / 100);
+		Vector2 player_tile = new Vector2((int)(bodypos.X - bodypos.X % 100f) / 100, (int)(bodypos.Y - bodypos.Y % 100f) / 100);
 		
 		// This countdown runs only while this screen is drawn, and it drives the tile flipping
 		// below.
@@ -38,9 +38,9 @@ public void drawTrial(){
 		}
 		// Draws a 15 by 15 tile window, from 7 tiles before the player's tile to 7 after, on each
 		// axis.
-		for (int i = (int)vector.X - 7; i < (int)vector.X + 8; i++)
+		for (int i = (int)player_tile.X - 7; i < (int)player_tile.X + 8; i++)
 		{
-			for (int j = (int)vector.Y - 7; j < (int)vector.Y + 8; j++)
+			for (int j = (int)player_tile.Y - 7; j < (int)player_tile.Y + 8; j++)
 			{
 				// The window can reach past the map edges near a border, so only indices inside
 				// map and backmap are read.
@@ -77,10 +77,10 @@ public void drawTrial(){
 				}
 			}
 		}
-		float num2;
+		float gun_angle;
 		if (life > 0)
 		{
-			num2 = gunrot;
+			gun_angle = gunrot;
 			if (sword_attack_timer > 0)
 			{
 				if (gun_reverse == SpriteEffects.None)
@@ -88,11 +88,11 @@ public void drawTrial(){
 					// The sword swing adds 0.3768 radians per remaining timer tick, e.g. timer 5
 					// gives 1.884 radians. The sign follows gun_reverse so the swing mirrors with
 					// the facing.
-					num2 += 0.3768f * sword_attack_timer;
+					gun_angle += 0.3768f * sword_attack_timer;
 				}
 				else
 				{
-					num2 -= 0.3768f * sword_attack_timer;
+					gun_angle -= 0.3768f * sword_attack_timer;
 				}
 			}
 			// While vanish_timer is set, every part is drawn at a fixed 0.33 alpha and myblink is
@@ -104,14 +104,14 @@ public void drawTrial(){
 				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
 				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
 				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), get_heads_rectangle(myhead), Color.White * myblink, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
-				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * myblink, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * myblink, gun_angle, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
 			}
 			else
 			{
 				spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * 0.33f, legrot, new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1f);
 				spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1f), (int)(bodypos.Y + -2f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * 0.33f, bodyrot, new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1f);
 				spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height), get_heads_rectangle(myhead), Color.White * 0.33f, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1f);
-				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * 0.33f, num2, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
+				spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height), get_guns_rectangle(mygun.image), Color.White * 0.33f, gun_angle, new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1f);
 			}
 		}
 		else
