@@ -294,14 +294,14 @@ namespace blockops
                             // The loadout preview is drawn at a fixed spot by writing into
                             // bodypos, the same field the match uses for the player's position.
                             bodypos = new Vector2(150.0f, 250.0f);
-                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25.0f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, 0.0f,
+                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + LEG_Y), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, 0.0f,
                                    new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1.0f), (int)(bodypos.Y + -2.0f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, 0.0f,
+                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + BODY_X), (int)(bodypos.Y + BODY_Y), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, 0.0f,
                                    new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39.0f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
+                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + HEAD_Y + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
                                    get_heads_rectangle(myhead), Color.White * myblink, 0.0f,
                                    new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1.0f);
-                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5.0f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
+                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + GUN_Y), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
                                    get_guns_rectangle(mygun.image), Color.White * myblink, 0.0f,
                                    new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1.0f);
                             // A slot value of -1 means empty, and a pink square marks it. The four
@@ -415,14 +415,14 @@ namespace blockops
                             // mylegs is forced to the standing frame 0 for the gun preview, and it
                             // stays 0 afterwards.
                             mylegs = 0;
-                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25.0f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, 0.0f,
+                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + LEG_Y), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, 0.0f,
                                     new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1.0f), (int)(bodypos.Y + -2.0f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, 0.0f,
+                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + BODY_X), (int)(bodypos.Y + BODY_Y), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, 0.0f,
                                    new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39.0f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
+                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + HEAD_Y + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
                                    get_heads_rectangle(myhead), Color.White * myblink, 0.0f,
                                    new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1.0f);
-                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5.0f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
+                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + GUN_Y), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
                                    get_guns_rectangle(mygun.image), Color.White * myblink, 0.0f,
                                    new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1.0f);
                         }
@@ -594,13 +594,13 @@ namespace blockops
                                 spriteBatch.DrawString(text, tips[random_tip], new Vector2(400.0f - text.MeasureString(tips[random_tip]).X / 2.0f,
                                   360.0f), Color.Black);
                             }
-                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25.0f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot,
+                            spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + LEG_Y), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot,
                                     new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1.0f), (int)(bodypos.Y + -2.0f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot,
+                            spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + BODY_X), (int)(bodypos.Y + BODY_Y), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot,
                                    new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1.0f);
-                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39.0f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
+                            spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + HEAD_Y + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
                                    get_heads_rectangle(myhead), Color.White * myblink, headrot, new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1.0f);
-                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5.0f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
+                            spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + GUN_Y), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
                                    get_guns_rectangle(mygun.image), Color.White * myblink, gunrot,
                                    new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1.0f);
                             try
@@ -1434,14 +1434,14 @@ namespace blockops
                                                     }
                                                     if (otherPlayers[i].vanish <= 0)
                                                     {
-                                                        spriteBatch.Draw(legs, new Rectangle((int)otherPlayers[i].bodypos.X, (int)(otherPlayers[i].bodypos.Y + otherPlayers[i].legpos.Y + 25.0f), legs_rectangles[otherPlayers[i].mylegs].Width, legs_rectangles[otherPlayers[i].mylegs].Height), legs_rectangles[otherPlayers[i].mylegs], Color.White * otherPlayers[i].myblink, otherPlayers[i].legrot,
+                                                        spriteBatch.Draw(legs, new Rectangle((int)otherPlayers[i].bodypos.X, (int)(otherPlayers[i].bodypos.Y + otherPlayers[i].legpos.Y + LEG_Y), legs_rectangles[otherPlayers[i].mylegs].Width, legs_rectangles[otherPlayers[i].mylegs].Height), legs_rectangles[otherPlayers[i].mylegs], Color.White * otherPlayers[i].myblink, otherPlayers[i].legrot,
                                                                 new Vector2(legs_rectangles[otherPlayers[i].mylegs].Width / 2, legs_rectangles[otherPlayers[i].mylegs].Height / 2), otherPlayers[i].reverse, 1.0f);
                                                         spriteBatch.Draw(bodies, new Rectangle((int)otherPlayers[i].bodypos.X + -1, (int)otherPlayers[i].bodypos.Y + -2, get_bodies_rectangle(otherPlayers[i].mybody).Width, get_bodies_rectangle(otherPlayers[i].mybody).Height), get_bodies_rectangle(otherPlayers[i].mybody), Color.White * otherPlayers[i].myblink, otherPlayers[i].bodyrot,
                                                                new Vector2(get_bodies_rectangle(otherPlayers[i].mybody).Width / 2, get_bodies_rectangle(otherPlayers[i].mybody).Height / 2), otherPlayers[i].reverse, 1.0f);
-                                                        spriteBatch.Draw(heads, new Rectangle((int)(otherPlayers[i].headpos.X + otherPlayers[i].bodypos.X), (int)(otherPlayers[i].headpos.Y + otherPlayers[i].bodypos.Y + -39.0f), get_heads_rectangle(otherPlayers[i].myhead).Width, get_heads_rectangle(otherPlayers[i].myhead).Height),
+                                                        spriteBatch.Draw(heads, new Rectangle((int)(otherPlayers[i].headpos.X + otherPlayers[i].bodypos.X), (int)(otherPlayers[i].headpos.Y + otherPlayers[i].bodypos.Y + HEAD_Y), get_heads_rectangle(otherPlayers[i].myhead).Width, get_heads_rectangle(otherPlayers[i].myhead).Height),
                                                                get_heads_rectangle(otherPlayers[i].myhead), Color.White * otherPlayers[i].myblink, otherPlayers[i].headrot,
                                                                new Vector2(get_heads_rectangle(otherPlayers[i].myhead).Width / 2, get_heads_rectangle(otherPlayers[i].myhead).Height / 2), otherPlayers[i].gun_reverse, 1.0f);
-                                                        spriteBatch.Draw(guns, new Rectangle((int)(otherPlayers[i].gunpos.X + otherPlayers[i].bodypos.X), (int)(otherPlayers[i].gunpos.Y + otherPlayers[i].bodypos.Y + -5.0f), get_guns_rectangle(otherPlayers[i].mygunimage).Width, get_guns_rectangle(otherPlayers[i].mygunimage).Height),
+                                                        spriteBatch.Draw(guns, new Rectangle((int)(otherPlayers[i].gunpos.X + otherPlayers[i].bodypos.X), (int)(otherPlayers[i].gunpos.Y + otherPlayers[i].bodypos.Y + GUN_Y), get_guns_rectangle(otherPlayers[i].mygunimage).Width, get_guns_rectangle(otherPlayers[i].mygunimage).Height),
                                                                get_guns_rectangle(otherPlayers[i].mygunimage), Color.White * otherPlayers[i].myblink, otherPlayers[i].gunrot,
                                                                new Vector2(get_guns_rectangle(otherPlayers[i].mygunimage).Width / 2, get_guns_rectangle(otherPlayers[i].mygunimage).Height / 2), otherPlayers[i].gun_reverse, 1.0f);
                                                     }
@@ -1510,28 +1510,28 @@ namespace blockops
                                     // at a third of full alpha.
                                     if (vanish_timer == 0)
                                     {
-                                        spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25.0f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot,
+                                        spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + LEG_Y), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * myblink, legrot,
                                     new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1.0f);
-                                        spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1.0f), (int)(bodypos.Y + -2.0f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot,
+                                        spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + BODY_X), (int)(bodypos.Y + BODY_Y), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * myblink, bodyrot,
                                            new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1.0f);
-                                        spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39.0f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
+                                        spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + HEAD_Y + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
                                            get_heads_rectangle(myhead), Color.White * myblink, headrot,
                                            new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1.0f);
-                                        spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5.0f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
+                                        spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + GUN_Y), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
                                            get_guns_rectangle(mygun.image), Color.White * myblink, osgr,
                                            new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1.0f);
                                     }
                                     else
                                     {
-                                        spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + 25.0f), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * 0.33f, legrot,
+                                        spriteBatch.Draw(legs, new Rectangle((int)bodypos.X, (int)(bodypos.Y + legpos.Y + LEG_Y), legs_rectangles[mylegs].Width, legs_rectangles[mylegs].Height), legs_rectangles[mylegs], Color.White * 0.33f, legrot,
                                     new Vector2(legs_rectangles[mylegs].Width / 2, legs_rectangles[mylegs].Height / 2), reverse, 1.0f);
-                                        spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + -1.0f), (int)(bodypos.Y + -2.0f), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * 0.33f, bodyrot,
+                                        spriteBatch.Draw(bodies, new Rectangle((int)(bodypos.X + BODY_X), (int)(bodypos.Y + BODY_Y), get_bodies_rectangle(mybody).Width, get_bodies_rectangle(mybody).Height), get_bodies_rectangle(mybody), Color.White * 0.33f, bodyrot,
                                            new Vector2(get_bodies_rectangle(mybody).Width / 2, get_bodies_rectangle(mybody).Height / 2), reverse, 1.0f);
-                                        spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + -39.0f + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
+                                        spriteBatch.Draw(heads, new Rectangle((int)(headpos.X + bodypos.X + head_tilt.X), (int)(headpos.Y + bodypos.Y + HEAD_Y + head_tilt.Y), get_heads_rectangle(myhead).Width, get_heads_rectangle(myhead).Height),
 
                                            get_heads_rectangle(myhead), Color.White * 0.33f, headrot,
                                            new Vector2(get_heads_rectangle(myhead).Width / 2, get_heads_rectangle(myhead).Height / 2), gun_reverse, 1.0f);
-                                        spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + -5.0f), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
+                                        spriteBatch.Draw(guns, new Rectangle((int)(gunpos.X + bodypos.X), (int)(gunpos.Y + bodypos.Y + GUN_Y), get_guns_rectangle(mygun.image).Width, get_guns_rectangle(mygun.image).Height),
 
                                            get_guns_rectangle(mygun.image), Color.White * 0.33f, osgr,
                                            new Vector2(get_guns_rectangle(mygun.image).Width / 2, get_guns_rectangle(mygun.image).Height / 2), gun_reverse, 1.0f);
@@ -1610,7 +1610,7 @@ namespace blockops
                                             zombies[i].bodypos = temp;
                                             spriteBatch.Draw(legs, new Rectangle((int)temp.X, (int)temp.Y + -8 + 25, legs_rectangles[zombies[i].legs].Width, legs_rectangles[zombies[i].legs].Height), legs_rectangles[zombies[i].legs], Color.White, 0.0f,
                                                         new Vector2(legs_rectangles[zombies[i].legs].Width / 2, legs_rectangles[zombies[i].legs].Height / 2), zombies[i].reverse, 1.0f);
-                                            spriteBatch.Draw(bodies, new Rectangle((int)(temp.X + -1.0f), (int)(temp.Y + -2.0f), get_bodies_rectangle(0).Width, get_bodies_rectangle(0).Height), get_bodies_rectangle(0), Color.White, 0.0f,
+                                            spriteBatch.Draw(bodies, new Rectangle((int)(temp.X + BODY_X), (int)(temp.Y + BODY_Y), get_bodies_rectangle(0).Width, get_bodies_rectangle(0).Height), get_bodies_rectangle(0), Color.White, 0.0f,
                                                 new Vector2(get_bodies_rectangle(0).Width / 2, get_bodies_rectangle(0).Height / 2), zombies[i].reverse, 1.0f);
                                             spriteBatch.Draw(heads, new Rectangle((int)temp.X, (int)temp.Y + -39, get_heads_rectangle(zombies[i].head).Width, get_heads_rectangle(zombies[i].head).Height),
                                                get_heads_rectangle(zombies[i].head), Color.White, 0.0f,

@@ -955,9 +955,9 @@ namespace blockops
                         // Offsets the head point from the body along the head angle, then
                         // subtracts the base point again so that `head_tilt` holds only the
                         // offset.
-                        head_tilt = Move(new Vector2(headpos.X + bodypos.X, headpos.Y + bodypos.Y - 39), headrot, headrot * 25);
+                        head_tilt = Move(new Vector2(headpos.X + bodypos.X, headpos.Y + bodypos.Y + HEAD_Y), headrot, headrot * 25);
                         head_tilt.X -= bodypos.X + headpos.X;
-                        head_tilt.Y -= headpos.Y + bodypos.Y - 39;
+                        head_tilt.Y -= headpos.Y + bodypos.Y + HEAD_Y;
                     }
                     else
                     {

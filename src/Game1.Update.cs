@@ -2871,14 +2871,14 @@ namespace blockops {
                                                         // head's base position, 39 px above the body.
                                                         head_tilt = Move(
                                                             new Vector2(headpos.X + bodypos.X,
-                                                                headpos.Y + bodypos.Y - 39),
+                                                                headpos.Y + bodypos.Y + HEAD_Y),
                                                             headrot,
                                                             headrot * 25.0f);
 
                                                         head_tilt.X -=
                                                             bodypos.X +
                                                             headpos.X;
-                                                        head_tilt.Y -= headpos.Y + bodypos.Y - 39;
+                                                        head_tilt.Y -= headpos.Y + bodypos.Y + HEAD_Y;
                                                     } else {
                                                         head_tilt = new Vector2(0, 0);
                                                     }
