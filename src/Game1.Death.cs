@@ -69,7 +69,7 @@ namespace blockops
                 legpos.Y = bodypos.Y + 25;
             }
 
-            for (int a = 0; a < ZOMBIE_JUMP_TIME; a++)
+            for (int a = 0; a < 50; a++)
             {
                 Vector2 p = new Vector2(0, 0);
                 // The blood spots land at random points inside the body rectangle, centred on

@@ -147,14 +147,14 @@ namespace blockops
                             spriteBatch.Draw(black, new Rectangle(200, 0, 400, 400), Color.White * 0.5f);
                             if (selectedSessionIndex > 0)
                             {
-                                // arrow_bounce modulo LIFEBACK_AMT nudges the arrows outward and
+                                // arrow_bounce modulo 10 nudges the arrows outward and
                                 // back so they bounce. The left arrow shows only when there is an
                                 // earlier session and the right only when there is a later one.
-                                spriteBatch.Draw(buttons, new Rectangle(200 - arrow_bounce % LIFEBACK_AMT, 150, 100, 100), new Rectangle(79, 96, 54, 102), Color.White);
+                                spriteBatch.Draw(buttons, new Rectangle(200 - arrow_bounce % 10, 150, 100, 100), new Rectangle(79, 96, 54, 102), Color.White);
                             }
                             if (selectedSessionIndex < availableSessions.Count - 1)
                             {
-                                spriteBatch.Draw(buttons, new Rectangle(550 + arrow_bounce % LIFEBACK_AMT, 150, 100, 100), new Rectangle(0, 96, 54, 102), Color.White);
+                                spriteBatch.Draw(buttons, new Rectangle(550 + arrow_bounce % 10, 150, 100, 100), new Rectangle(0, 96, 54, 102), Color.White);
                             }
                             spriteBatch.DrawString(text2, "Host: " + availableSessions[selectedSessionIndex].HostGamertag, new Vector2(400.0f - text2.MeasureString("Host: " + availableSessions[selectedSessionIndex].HostGamertag).X / 2.0f - 2.0f,
                                 180.0f - 2.0f), Color.Black);
@@ -249,14 +249,14 @@ namespace blockops
                         }
                         if (!game_start && planet_select > 0)
                         {
-                            spriteBatch.Draw(buttons, new Rectangle(200 - arrow_bounce % LIFEBACK_AMT, 150, 100, 100), new Rectangle(79, 96, 54, 102), Color.White);
+                            spriteBatch.Draw(buttons, new Rectangle(200 - arrow_bounce % 10, 150, 100, 100), new Rectangle(79, 96, 54, 102), Color.White);
 
                         }
                         // The right arrow hides on the last map, found from the length of
                         // planets_rectangles.
                         if (!game_start && planet_select < planets_rectangles.Count() - 1)
                         {
-                            spriteBatch.Draw(buttons, new Rectangle(550 + arrow_bounce % LIFEBACK_AMT, 150, 100, 100), new Rectangle(0, 96, 54, 102), Color.White);
+                            spriteBatch.Draw(buttons, new Rectangle(550 + arrow_bounce % 10, 150, 100, 100), new Rectangle(0, 96, 54, 102), Color.White);
 
                         }
                         if (menu_transition > 0)
@@ -350,13 +350,13 @@ namespace blockops
                             spriteBatch.Draw(yellow, new Rectangle(100 + unlock_select_row * 100, 200, 100, 100), Color.Red * 0.25f);
                             if (unlock_select_row > 0)
                             {
-                                spriteBatch.Draw(buttons, new Rectangle(100 + unlock_select_row * 100 - 35 - arrow_bounce % FLAG_CHANGE_TIME, 225, 35, 100), new Rectangle(79, 96, 54, 102), Color.White);
+                                spriteBatch.Draw(buttons, new Rectangle(100 + unlock_select_row * 100 - 35 - arrow_bounce % 20, 225, 35, 100), new Rectangle(79, 96, 54, 102), Color.White);
 
                             }
                             // The arrows stop at row 0 on the left and row 5 on the right.
                             if (unlock_select_row < 5)
                             {
-                                spriteBatch.Draw(buttons, new Rectangle(200 + unlock_select_row * 100 + arrow_bounce % FLAG_CHANGE_TIME, 225, 35, 100), new Rectangle(0, 96, 54, 102), Color.White);
+                                spriteBatch.Draw(buttons, new Rectangle(200 + unlock_select_row * 100 + arrow_bounce % 20, 225, 35, 100), new Rectangle(0, 96, 54, 102), Color.White);
 
                             }
                             drawLayeredText(text2, "Press A to Modify", new Vector2(400, 330),
@@ -366,8 +366,8 @@ namespace blockops
                         }
                         else
                         {
-                            spriteBatch.Draw(buttons, new Rectangle(300 - arrow_bounce % FLAG_CHANGE_TIME, 100, 35, 100), new Rectangle(79, 96, 54, 102), Color.White);
-                            spriteBatch.Draw(buttons, new Rectangle(475 + arrow_bounce % FLAG_CHANGE_TIME, 100, 35, 100), new Rectangle(0, 96, 54, 102), Color.White);
+                            spriteBatch.Draw(buttons, new Rectangle(300 - arrow_bounce % 20, 100, 35, 100), new Rectangle(79, 96, 54, 102), Color.White);
+                            spriteBatch.Draw(buttons, new Rectangle(475 + arrow_bounce % 20, 100, 35, 100), new Rectangle(0, 96, 54, 102), Color.White);
                             drawLayeredText(text2, "Press A to Use/Unlock/Buy", new Vector2(400, 330),
                                     Color.Red, 1.0f);
                             drawLayeredText(text2, "Press B to Go Back", new Vector2(400, 360),
@@ -986,14 +986,14 @@ namespace blockops
                                             }
                                             else
                                             {
-                                                // Backmap tiles FLAG_CHANGE_TIME and 21 form an
+                                                // Backmap tiles 20 and 21 form an
                                                 // animated pair. The tile is rewritten each frame
                                                 // from fire_timer.
-                                                if (backmap[i, k] == FLAG_CHANGE_TIME || backmap[i, k] == 21)
+                                                if (backmap[i, k] == 20 || backmap[i, k] == 21)
                                                 {
-                                                    if (fire_timer % FLAG_CHANGE_TIME < LIFEBACK_AMT)
+                                                    if (fire_timer % FLAG_CHANGE_TIME < 10)
                                                     {
-                                                        backmap[i, k] = FLAG_CHANGE_TIME;
+                                                        backmap[i, k] = 20;
                                                     }
                                                     else
                                                     {
@@ -1019,7 +1019,7 @@ namespace blockops
                                             {
                                                 what_skull = 57;
                                             }
-                                            else if (zombie_spawns[i].skull_spin_timer % 15 < LIFEBACK_AMT)
+                                            else if (zombie_spawns[i].skull_spin_timer % 15 < 10)
                                             {
                                                 what_skull = 58;
                                             }
@@ -1178,7 +1178,7 @@ namespace blockops
                                         // window given by the modulo test. Otherwise they drift
                                         // upward by mpmessage_life - 30, and only the first line
                                         // also fades.
-                                        if (mpmessage_life % FLAG_CHANGE_TIME > 24 && mpmessage_life <= 49)
+                                        if (mpmessage_life % 20 > 24 && mpmessage_life <= 49)
                                         {
                                             spriteBatch.DrawString(text, mpmessages[i], new Vector2((int)top_left.X + 75 + 4, (int)top_left.Y + 200 + i * 30 + 4),
                                                 Color.Red * 0.75f);
@@ -1727,13 +1727,13 @@ namespace blockops
                                             spriteBatch.DrawString(popup3, popups[i].text, new Vector2(popups[i].pos.X - popup3.MeasureString(popups[i].text).X / 2.0f + 2.0f, popups[i].pos.Y + 2.0f), Color.White);
                                             spriteBatch.DrawString(popup3, popups[i].text, new Vector2(popups[i].pos.X - popup3.MeasureString(popups[i].text).X / 2.0f, popups[i].pos.Y), popups[i].color);
                                         }
-                                        else if (popups[i].lifespan > FLAG_CHANGE_TIME)
+                                        else if (popups[i].lifespan > 20)
                                         {
                                             spriteBatch.DrawString(popup2, popups[i].text, new Vector2(popups[i].pos.X - popup2.MeasureString(popups[i].text).X / 2.0f - 2.0f, popups[i].pos.Y - 2.0f), Color.Black * 0.8f);
                                             spriteBatch.DrawString(popup2, popups[i].text, new Vector2(popups[i].pos.X - popup2.MeasureString(popups[i].text).X / 2.0f + 2.0f, popups[i].pos.Y + 2.0f), Color.White * 0.8f);
                                             spriteBatch.DrawString(popup2, popups[i].text, new Vector2(popups[i].pos.X - popup2.MeasureString(popups[i].text).X / 2.0f, popups[i].pos.Y), popups[i].color * 0.8f);
                                         }
-                                        else if (popups[i].lifespan > LIFEBACK_AMT)
+                                        else if (popups[i].lifespan > 10)
                                         {
                                             spriteBatch.DrawString(popup1, popups[i].text, new Vector2(popups[i].pos.X - popup1.MeasureString(popups[i].text).X / 2.0f - 2.0f, popups[i].pos.Y - 2.0f), Color.Black * 0.6f);
                                             spriteBatch.DrawString(popup1, popups[i].text, new Vector2(popups[i].pos.X - popup1.MeasureString(popups[i].text).X / 2.0f + 2.0f, popups[i].pos.Y + 2.0f), Color.White * 0.6f);
@@ -1748,7 +1748,7 @@ namespace blockops
                                     }
                                 }
                                 int xp_bar_offset = 40;
-                                spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), 200, FLAG_CHANGE_TIME), Color.Black * 0.75f);
+                                spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), 200, 20), Color.Black * 0.75f);
                                 spriteBatch.DrawString(text2, "XP", new Vector2((int)(top_left.X + 77.0f), (int)(top_left.Y + 92.0f - xp_bar_offset)), Color.Yellow);
                                 spriteBatch.DrawString(text2, "XP", new Vector2((int)(top_left.X + 75.0f), (int)(top_left.Y + 90.0f - xp_bar_offset)), Color.Purple);
                                 float xp_percent = 0.0f;
@@ -1763,8 +1763,8 @@ namespace blockops
                                 }
                                 if (xp_flash_timer == 0)
                                 {
-                                    spriteBatch.Draw(purple, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, FLAG_CHANGE_TIME), Color.White * 0.75f);
-                                    spriteBatch.Draw(purple, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, LIFEBACK_AMT), Color.White * 0.85f);
+                                    spriteBatch.Draw(purple, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, 20), Color.White * 0.75f);
+                                    spriteBatch.Draw(purple, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, 10), Color.White * 0.85f);
                                 }
                                 else
                                 {
@@ -1773,13 +1773,13 @@ namespace blockops
                                     // last 8 ticks.
                                     if (xp_flash_timer < 8)
                                     {
-                                        spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, FLAG_CHANGE_TIME), Color.Green * 0.75f);
-                                        spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, LIFEBACK_AMT), Color.Green * 0.85f);
+                                        spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, 20), Color.Green * 0.75f);
+                                        spriteBatch.Draw(blue, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, 10), Color.Green * 0.85f);
                                     }
                                     else
                                     {
-                                        spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, FLAG_CHANGE_TIME), Color.White * 0.75f);
-                                        spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, LIFEBACK_AMT), Color.White * 0.85f);
+                                        spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 110.0f - xp_bar_offset), (int)xp_percent * 2, 20), Color.White * 0.75f);
+                                        spriteBatch.Draw(yellow, new Rectangle((int)(top_left.X + 126.0f), (int)(top_left.Y + 115.0f - xp_bar_offset), (int)xp_percent * 2, 10), Color.White * 0.85f);
                                     }
                                 }
                                 spriteBatch.DrawString(text, "Level " + level, new Vector2((int)(top_left.X + 226.0f - text.MeasureString("Level " + level).X / 2.0f), (int)(top_left.Y + 102.0f - xp_bar_offset)), Color.DarkOrange);

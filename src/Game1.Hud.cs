@@ -55,17 +55,17 @@ public void drawTrial(){
 					}
 					else
 					{
-						// A backmap tile holding FLAG_CHANGE_TIME or 21 is rewritten every frame
+						// A backmap tile holding 20 or 21 is rewritten every frame
 						// to one of those two values, so it keeps flipping between them. A tile
 						// holding any other value is never changed here.
-						if (backmap[i, j] == FLAG_CHANGE_TIME || backmap[i, j] == 21)
+						if (backmap[i, j] == 20 || backmap[i, j] == 21)
 						{
 							// fire_timer runs from FLAG_CHANGE_TIME down to 1 and is reset at 0.
-							// Each cycle therefore shows one tile for LIFEBACK_AMT frames and the
+							// Each cycle therefore shows one tile for 10 frames and the
 							// other for the rest.
-							if (fire_timer % FLAG_CHANGE_TIME < LIFEBACK_AMT)
+							if (fire_timer % FLAG_CHANGE_TIME < 10)
 							{
-								backmap[i, j] = FLAG_CHANGE_TIME;
+								backmap[i, j] = 20;
 							}
 							else
 							{
@@ -213,8 +213,7 @@ public void drawTrial(){
 			{
 				
 				// The font steps through text, popup1, popup2 and popup3 as lifespan falls, then
-				// back down, and alpha drops to 0.8, 0.6 and 0.4 at the end. These branches rely
-				// on 30 > FLAG_CHANGE_TIME > LIFEBACK_AMT. Otherwise some bands are never reached.
+				// back down, and alpha drops to 0.8, 0.6 and 0.4 at the end.
 				if (popups[index].lifespan > 90)
 				{
 					// A black copy offset by -2 pixels and a white copy offset by +2 pixels sit
@@ -242,13 +241,13 @@ public void drawTrial(){
 					spriteBatch.DrawString(popup3, popups[index].text, new Vector2(popups[index].pos.X - popup3.MeasureString(popups[index].text).X / 2f + 2f, popups[index].pos.Y + 2f), Color.White);
 					spriteBatch.DrawString(popup3, popups[index].text, new Vector2(popups[index].pos.X - popup3.MeasureString(popups[index].text).X / 2f, popups[index].pos.Y), popups[index].color);
 				}
-				else if (popups[index].lifespan > FLAG_CHANGE_TIME)
+				else if (popups[index].lifespan > 20)
 				{
 					spriteBatch.DrawString(popup2, popups[index].text, new Vector2(popups[index].pos.X - popup2.MeasureString(popups[index].text).X / 2f - 2f, popups[index].pos.Y - 2f), Color.Black * 0.8f);
 					spriteBatch.DrawString(popup2, popups[index].text, new Vector2(popups[index].pos.X - popup2.MeasureString(popups[index].text).X / 2f + 2f, popups[index].pos.Y + 2f), Color.White * 0.8f);
 					spriteBatch.DrawString(popup2, popups[index].text, new Vector2(popups[index].pos.X - popup2.MeasureString(popups[index].text).X / 2f, popups[index].pos.Y), popups[index].color * 0.8f);
 				}
-				else if (popups[index].lifespan > LIFEBACK_AMT)
+				else if (popups[index].lifespan > 10)
 				{
 					spriteBatch.DrawString(popup1, popups[index].text, new Vector2(popups[index].pos.X - popup1.MeasureString(popups[index].text).X / 2f - 2f, popups[index].pos.Y - 2f), Color.Black * 0.6f);
 					spriteBatch.DrawString(popup1, popups[index].text, new Vector2(popups[index].pos.X - popup1.MeasureString(popups[index].text).X / 2f + 2f, popups[index].pos.Y + 2f), Color.White * 0.6f);
@@ -265,14 +264,14 @@ public void drawTrial(){
 		// Gun id 4 draws no ammo row.
 		if (mygun.id != 4)
 		{
-			// Ammo icons form a grid with LIFEBACK_AMT icons per row. Icons are spaced
-			// LIFEBACK_AMT pixels across and 5 pixels down per row. For example, i = 2 *
-			// LIFEBACK_AMT + 1 sits in column 1 of row 2, 10 pixels below the first row.
+			// Ammo icons form a grid with 10 icons per row. Icons are spaced
+			// 10 pixels across and 5 pixels down per row. For example, i = 2 *
+			// 10 + 1 sits in column 1 of row 2, 10 pixels below the first row.
 			for (int i = 0; i < ammo; i++)
 			{
 				// Rotating by -1.57 radians stands each bullet sprite upright. Width and height
 				// scale by 2 and 4 before the turn.
-				spriteBatch.Draw(bullets, new Rectangle((int)top_left.X + 610 + i % LIFEBACK_AMT * LIFEBACK_AMT, (int)top_left.Y + 75 + (i - i % LIFEBACK_AMT) / LIFEBACK_AMT * 5, bullets_rectangles[mygun.id].Width * 2, bullets_rectangles[mygun.id].Height * 4), bullets_rectangles[mygun.id], Color.White * 0.85f, -1.57f, new Vector2(bullets_rectangles[mygun.id].Width / 2, bullets_rectangles[mygun.id].Height / 2), SpriteEffects.None, 1f);
+				spriteBatch.Draw(bullets, new Rectangle((int)top_left.X + 610 + i % 10 * 10, (int)top_left.Y + 75 + (i - i % 10) / 10 * 5, bullets_rectangles[mygun.id].Width * 2, bullets_rectangles[mygun.id].Height * 4), bullets_rectangles[mygun.id], Color.White * 0.85f, -1.57f, new Vector2(bullets_rectangles[mygun.id].Width / 2, bullets_rectangles[mygun.id].Height / 2), SpriteEffects.None, 1f);
 			}
 		}
 		//special1

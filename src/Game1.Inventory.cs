@@ -216,8 +216,8 @@ namespace blockops
             reverse = SpriteEffects.None;
             gun_reverse = SpriteEffects.None;
             // The upper bound of Random.Next is exclusive, so the spawn index runs from 0 to
-            // LIFEBACK_AMT - 1 and pvp_spawn_spots needs at least LIFEBACK_AMT entries.
-            bodypos = pvp_spawn_spots[R.Next(0, LIFEBACK_AMT)];
+            // 9 and pvp_spawn_spots needs at least 10 entries.
+            bodypos = pvp_spawn_spots[R.Next(0, 10)];
             life = lifemax;
             armor = armormax;
             damage = damagemax;
@@ -888,12 +888,12 @@ namespace blockops
             }
         }
         /// <summary>
-        /// Scatters FLAG_CHANGE_TIME debris pieces around a point. The exclusive upper bound of
+        /// Scatters 20 debris pieces around a point. The exclusive upper bound of
         /// Random.Next keeps the offsets between -25 and +24 px.
         /// </summary>
         private void specialdebris(Vector2 pos, int debris_type)
         {
-            for (int i = 0; i < FLAG_CHANGE_TIME; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Vector2 smoke = new Vector2(0f, 0f);
                 smoke.X = R.Next((int)(pos.X - 25), (int)(pos.X + 25));
@@ -924,7 +924,7 @@ namespace blockops
             saveThread.Save_Data.gnum = mygun.id;
             saveThread.Save_Data.head = myhead;
             saveThread.Save_Data.money = money;
-            for (int i = 0; i < LIFEBACK_AMT; i++)
+            for (int i = 0; i < 10; i++)
             {
                 saveThread.Save_Data.special_unlocks[i] = special_unlocks[i];
             }
@@ -958,7 +958,7 @@ namespace blockops
             get_gun_ammo_max(mygun.id);
             myhead = saveThread.Save_Data.head;
             money = saveThread.Save_Data.money;
-            for (int i = 0; i < LIFEBACK_AMT; i++)
+            for (int i = 0; i < 10; i++)
             {
                 special_unlocks[i] = saveThread.Save_Data.special_unlocks[i];
             }

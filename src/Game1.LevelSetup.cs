@@ -500,9 +500,9 @@ namespace blockops
             // Flagtimer restarts at FLAG_CHANGE_TIME on every setup, so the win countdown never
             // carries over from a prior round.
             flagtimer = FLAG_CHANGE_TIME; //after this time goes by you can win the level
-            // The first LIFEBACK_AMT spawn spots become the flag positions. Pvp_spawn_spots and
-            // flag_positions must each hold at least LIFEBACK_AMT entries.
-            for (int i = 0; i < LIFEBACK_AMT; i++) flag_positions[i] = pvp_spawn_spots[i]; //just load the pvp spawn spots into the flags
+            // The first 10 spawn spots become the flag positions. Pvp_spawn_spots and
+            // flag_positions must each hold at least 10 entries.
+            for (int i = 0; i < 10; i++) flag_positions[i] = pvp_spawn_spots[i]; //just load the pvp spawn spots into the flags
         }
         #endregion
     }

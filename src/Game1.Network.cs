@@ -173,7 +173,7 @@ namespace blockops
 														Add_Blood(2, debrispos);
 													}
 
-													otherPlayers[gamer_exists].got_hit = ZOMBIE_JUMP_TIME;
+													otherPlayers[gamer_exists].got_hit = 50;
 												}
 											}
 
@@ -220,9 +220,9 @@ namespace blockops
 															mykills++;
 
 															// Money is capped below 99. A coin is given only
-															// when mykills exactly equals FLAG_CHANGE_TIME or
+															// when mykills exactly equals 20 or
 															// 45, so each threshold pays out once.
-															if ((money < 99) && ((mykills == FLAG_CHANGE_TIME) || (mykills == 45)))
+															if ((money < 99) && ((mykills == 20) || (mykills == 45)))
 															{
 																Add_Popup(bodypos, 60, announce[0], announce_color[0]);
 																money++;
@@ -256,14 +256,14 @@ namespace blockops
 															add_medal(12);
 														}
 
-														if (killcount == LIFEBACK_AMT)
+														if (killcount == 10)
 														{
 															add_medal(11);
 														}
 
 														if (killcount == 5)
 														{
-															add_medal(LIFEBACK_AMT);
+															add_medal(10);
 														}
 
 														if (killcount == 3)
@@ -291,7 +291,7 @@ namespace blockops
 															add_medal(4);
 														}
 
-														if ((life > 0) && (life < ZOMBIE_JUMP_TIME))
+														if ((life > 0) && (life < 50))
 														{
 															add_medal(3);
 														}
@@ -579,7 +579,7 @@ namespace blockops
 											{
 												case 0:
 													specialdebris(otherPlayers[gamer_exists].bodypos, 31);
-													special_timer = LIFEBACK_AMT;
+													special_timer = 10;
 													break;
 												case 1:
 													specialdebris(otherPlayers[gamer_exists].bodypos, 30);
@@ -591,7 +591,7 @@ namespace blockops
 													break;
 												case 3:
 													otherPlayers[gamer_exists].shield = 200;
-													specialdebris(otherPlayers[gamer_exists].bodypos, ZOMBIE_JUMP_TIME);
+													specialdebris(otherPlayers[gamer_exists].bodypos, 50);
 													special_timer = 5;
 													break;
 												case 4:
@@ -654,20 +654,20 @@ namespace blockops
 									// whole message is ignored after reading its byte.
 									if ((player_getting_item > -1) && (special_item < announce.Count()) && (special_item < announce_color.Count()))
 									{
-										if (special_item != LIFEBACK_AMT)
+										if (special_item != 10)
 										{
 											Add_Popup(otherPlayers[player_getting_item].bodypos, 100, announce[special_item], announce_color[special_item]);
 										}
 										else
 										{
-											// The LIFEBACK_AMT item also heals the local player by
+											// Item 10 also heals the local player by
 											// a third of lifemax, capped at lifemax. With lifemax
 											// 100 that gives +33. This only happens on
 											// non-negative levels and while the local player is
 											// alive.
 											Add_Popup(new Vector2(otherPlayers[player_getting_item].bodypos.X, otherPlayers[player_getting_item].bodypos.Y + 50), 100, announce[special_item], announce_color[special_item]);
 
-											for (int i = 0; i < LIFEBACK_AMT; i++)
+											for (int i = 0; i < 10; i++)
 											{
 												Vector2 debrispos = new Vector2(0, 0);
 												debrispos.X = R.Next((int)(otherPlayers[player_getting_item].bodypos.X - get_bodies_rectangle(otherPlayers[player_getting_item].mybody).Width / 2), (int)(otherPlayers[player_getting_item].bodypos.X + get_bodies_rectangle(otherPlayers[player_getting_item].mybody).Width / 2));
@@ -694,7 +694,7 @@ namespace blockops
 
 										if (special_item == 4)
 										{
-											for (int i = 0; i < LIFEBACK_AMT; i++)
+											for (int i = 0; i < 10; i++)
 											{
 												Vector2 debrispos = new Vector2(0, 0);
 												debrispos.X = R.Next((int)(otherPlayers[player_getting_item].bodypos.X - get_bodies_rectangle(otherPlayers[player_getting_item].mybody).Width / 2), (int)(otherPlayers[player_getting_item].bodypos.X + get_bodies_rectangle(otherPlayers[player_getting_item].mybody).Width / 2));
@@ -735,9 +735,9 @@ namespace blockops
 									grenade_player.bodypos.Y = packGrenade.ToSingle();
 
 									// The grenade position comes only from the packet, and the
-									// grenade uses ZOMBIE_JUMP_TIME in the slot where shots pass
+									// grenade uses 50 in the slot where shots pass
 									// their weapon byte.
-									Add_Bullet(5, new Vector2(grenade_player.bodypos.X, grenade_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
+									Add_Bullet(5, new Vector2(grenade_player.bodypos.X, grenade_player.bodypos.Y), 0, 0, SpriteEffects.None, 50, sender.Gamertag);
 									break;
 								case 6:
 									if (sender != null)
@@ -750,7 +750,7 @@ namespace blockops
 										packSpin.PackedValue = packetReader.ReadUInt16();
 										spin_player.bodypos.Y = packSpin.ToSingle();
 
-										Add_Bullet(8, new Vector2(spin_player.bodypos.X, spin_player.bodypos.Y), 0, 0, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
+										Add_Bullet(8, new Vector2(spin_player.bodypos.X, spin_player.bodypos.Y), 0, 0, SpriteEffects.None, 50, sender.Gamertag);
 									}
 
 									break;
@@ -787,7 +787,7 @@ namespace blockops
 									// around the cluster point.
 									for (int i = 0; i < 8; i++)
 									{
-										Add_Bullet(6, new Vector2(cluster_player.bodypos.X, cluster_player.bodypos.Y), i * 0.785f, 15, SpriteEffects.None, ZOMBIE_JUMP_TIME, sender.Gamertag);
+										Add_Bullet(6, new Vector2(cluster_player.bodypos.X, cluster_player.bodypos.Y), i * 0.785f, 15, SpriteEffects.None, 50, sender.Gamertag);
 									}
 
 									break;
@@ -882,8 +882,8 @@ namespace blockops
 											if (zombies[i].life <= 0)
 											{
 												// A respawned zombie gets life current_level * 5 +
-												// LIFEBACK_AMT, so waves grow tougher each level.
-												zombies[i].life = current_level * 5 + LIFEBACK_AMT;
+												// 10, so waves grow tougher each level.
+												zombies[i].life = current_level * 5 + 10;
 												zombies[i].oldpos = zombies[i].bodypos;
 											}
 										}
@@ -949,7 +949,7 @@ namespace blockops
 
 												Vector2 debrispos = new Vector2(0, 0);
 
-												for (int db = 0; db < FLAG_CHANGE_TIME; db++)
+												for (int db = 0; db < 20; db++)
 												{
 													debrispos.X = zombies[i].bodypos.X + R.Next(-20, 21);
 													debrispos.Y = zombies[i].bodypos.Y + R.Next(-20, 21);
@@ -969,7 +969,7 @@ namespace blockops
 											// so repeated active flags do not restart it.
 											if (zombie_spawns[i].skull_spin_timer == 0)
 											{
-												zombie_spawns[i].skull_spin_timer = LIFEBACK_AMT;
+												zombie_spawns[i].skull_spin_timer = 10;
 											}
 										}
 									}

@@ -20,7 +20,7 @@ namespace blockops
     {
         /// <summary>
         /// Maps a head index to its source area on the head sheet. Every cell is a square
-        /// ZOMBIE_JUMP_TIME wide and high, and columns step 52 px. For example, head 12 is the
+        /// 50 wide and high, and columns step 52 px. For example, head 12 is the
         /// fourth cell of the second row, at (156, 52). Row 0 holds indexes 0 to 8 and each later
         /// row holds ten. The rows start at y = 0, 52, 103, 154 and 219, so their spacing is not
         /// uniform. New rows must use the measured y, not a multiple of 52.
@@ -30,103 +30,103 @@ namespace blockops
             switch (which_head)
             {
                 case 0:
-                    return new Rectangle(0, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(0, 0, 50, 50);
                 case 1:
-                    return new Rectangle(52, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(52, 0, 50, 50);
                 case 2:
-                    return new Rectangle(104, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(104, 0, 50, 50);
                 case 3:
-                    return new Rectangle(156, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(156, 0, 50, 50);
                 case 4:
-                    return new Rectangle(208, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(208, 0, 50, 50);
                 case 5:
-                    return new Rectangle(260, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(260, 0, 50, 50);
                 case 6:
-                    return new Rectangle(312, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(312, 0, 50, 50);
                 case 7:
-                    return new Rectangle(364, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(364, 0, 50, 50);
                 case 8:
-                    return new Rectangle(416, 0, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(416, 0, 50, 50);
                 case 9:
-                    return new Rectangle(0, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(0, 52, 50, 50);
                 case 10:
-                    return new Rectangle(52, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(52, 52, 50, 50);
                 case 11:
-                    return new Rectangle(104, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(104, 52, 50, 50);
                 case 12:
-                    return new Rectangle(156, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(156, 52, 50, 50);
                 case 13:
-                    return new Rectangle(208, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(208, 52, 50, 50);
                 case 14:
-                    return new Rectangle(260, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(260, 52, 50, 50);
                 case 15:
-                    return new Rectangle(312, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(312, 52, 50, 50);
                 case 16:
-                    return new Rectangle(364, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(364, 52, 50, 50);
                 case 17:
-                    return new Rectangle(416, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(416, 52, 50, 50);
                 case 18:
-                    return new Rectangle(468, 52, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(468, 52, 50, 50);
                 case 19:
-                    return new Rectangle(0, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(0, 103, 50, 50);
                 case 20:
-                    return new Rectangle(52, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(52, 103, 50, 50);
                 case 21:
-                    return new Rectangle(104, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(104, 103, 50, 50);
                 case 22:
-                    return new Rectangle(156, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(156, 103, 50, 50);
                 case 23:
-                    return new Rectangle(208, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(208, 103, 50, 50);
                 case 24:
-                    return new Rectangle(260, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(260, 103, 50, 50);
                 case 25:
-                    return new Rectangle(312, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(312, 103, 50, 50);
                 case 26:
-                    return new Rectangle(364, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(364, 103, 50, 50);
                 case 27:
-                    return new Rectangle(416, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(416, 103, 50, 50);
                 case 28:
-                    return new Rectangle(468, 103, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(468, 103, 50, 50);
                 case 29:
-                    return new Rectangle(0, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(0, 154, 50, 50);
                 case 30:
-                    return new Rectangle(52, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(52, 154, 50, 50);
                 case 31:
-                    return new Rectangle(104, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(104, 154, 50, 50);
                 case 32:
-                    return new Rectangle(156, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(156, 154, 50, 50);
                 case 33:
-                    return new Rectangle(208, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(208, 154, 50, 50);
                 case 34:
-                    return new Rectangle(260, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(260, 154, 50, 50);
                 case 35:
-                    return new Rectangle(312, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(312, 154, 50, 50);
                 case 36:
-                    return new Rectangle(364, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(364, 154, 50, 50);
                 case 37:
-                    return new Rectangle(416, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(416, 154, 50, 50);
                 case 38:
-                    return new Rectangle(468, 154, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(468, 154, 50, 50);
                 case 39:
-                    return new Rectangle(0, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(0, 219, 50, 50);
                 case 40:
-                    return new Rectangle(52, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(52, 219, 50, 50);
                 case 41:
-                    return new Rectangle(104, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(104, 219, 50, 50);
                 case 42:
-                    return new Rectangle(156, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(156, 219, 50, 50);
                 case 43:
-                    return new Rectangle(208, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(208, 219, 50, 50);
                 case 44:
-                    return new Rectangle(260, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(260, 219, 50, 50);
                 case 45:
-                    return new Rectangle(312, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(312, 219, 50, 50);
                 case 46:
-                    return new Rectangle(364, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(364, 219, 50, 50);
                 case 47:
-                    return new Rectangle(416, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(416, 219, 50, 50);
                 case 48:
-                    return new Rectangle(468, 219, ZOMBIE_JUMP_TIME, ZOMBIE_JUMP_TIME);
+                    return new Rectangle(468, 219, 50, 50);
                 // Any index outside 0 to 48 gets an empty rectangle instead of an exception.
                 default:
                     return new Rectangle(0, 0, 0, 0);

@@ -87,10 +87,10 @@ namespace blockops
             if (laser_timer > 0)
             {
                 // While the laser is active, the gun sprite switches between images 22 and 23.
-                // `laser_image_timer` wraps back to 0 once it passes `FLAG_CHANGE_TIME`, so the
+                // `laser_image_timer` wraps back to 0 once it passes 20, so the
                 // switch repeats in a loop.
                 laser_image_timer += 1;
-                if (laser_image_timer < LIFEBACK_AMT)
+                if (laser_image_timer < 10)
                 {
                     mygun.image = 22;
                 }
@@ -99,7 +99,7 @@ namespace blockops
                     mygun.image = 23;
                 }
 
-                if (laser_image_timer > FLAG_CHANGE_TIME)
+                if (laser_image_timer > 20)
                 {
                     laser_image_timer = 0;
                 }
@@ -111,16 +111,16 @@ namespace blockops
                 // reaches 1 below, the head is set back from `saveThread.Save_Data.head`.
                 myhead = 1;
 
-                // The sword animation counter wraps at `LEG_Y`. The if/else chain below goes from
+                // The sword animation counter wraps at 25. The if/else chain below goes from
                 // the highest threshold to the lowest, so only the first matching band picks the
                 // frame.
                 sword_image_timer++;
-                if (sword_image_timer > LEG_Y)
+                if (sword_image_timer > 25)
                 {
                     sword_image_timer = 0;
                 }
 
-                if (sword_image_timer > FLAG_CHANGE_TIME)
+                if (sword_image_timer > 20)
                 {
                     mygun.image = 17;
                 }
@@ -128,13 +128,13 @@ namespace blockops
                 {
                     mygun.image = 18;
                 }
-                else if (sword_image_timer > LIFEBACK_AMT)
+                else if (sword_image_timer > 10)
                 {
                     mygun.image = 19;
                 }
                 else if (sword_image_timer > 5)
                 {
-                    mygun.image = FLAG_CHANGE_TIME;
+                    mygun.image = 20;
                 }
                 else
                 {
@@ -147,19 +147,19 @@ namespace blockops
                 if (sword_attack_timer > 0)
                 {
                     // Once a swing has started (set to 1 when the trigger is pulled), it counts up
-                    // each frame. It returns to 0 after passing `ZOMBIE_JUMP_TIME`, which ends the
+                    // each frame. It returns to 0 after passing 50, which ends the
                     // swing.
                     sword_attack_timer++;
-                    if (sword_attack_timer > ZOMBIE_JUMP_TIME)
+                    if (sword_attack_timer > 50)
                     {
                         sword_attack_timer = 0;
                     }
 
                     // A sword hit is spawned every 5th frame of the swing. The sound plays only on
-                    // frames that are also a multiple of `LEG_Y`.
+                    // frames that are also a multiple of 25.
                     if (sword_attack_timer % 5 == 0)
                     {
-                        if (sword_attack_timer % LEG_Y == 0)
+                        if (sword_attack_timer % 25 == 0)
                         {
                             play_sound_nearby(2, bodypos);
                         }
@@ -186,7 +186,7 @@ namespace blockops
                 if (fire_release_timer > 15)
                 {
                     fire_release_timer = 0;
-                    Add_Bullet(8, new Vector2(bodypos.X, bodypos.Y + 20), 0, 0, reverse, ZOMBIE_JUMP_TIME, "player");
+                    Add_Bullet(8, new Vector2(bodypos.X, bodypos.Y + 20), 0, 0, reverse, 50, "player");
                 }
             }
 
@@ -233,7 +233,7 @@ namespace blockops
                 {
                     if (life > 0)
                     {
-                        Add_Debris(ZOMBIE_JUMP_TIME, new Vector2(bodypos.X, bodypos.Y - 20));
+                        Add_Debris(50, new Vector2(bodypos.X, bodypos.Y - 20));
                     }
                 }
             }
@@ -241,7 +241,7 @@ namespace blockops
             if (backup > 0)
             {
                 backup -= 1;
-                if (backup % LIFEBACK_AMT == 0)
+                if (backup % 10 == 0)
                 {
                     int this_damage = (int)(damage * 0.85f);
                     if (this_damage < 1)
@@ -495,15 +495,15 @@ namespace blockops
                     myspeed += 6;
                 }
 
-                // With perk `LIFEBACK_AMT`, speed goes up by 1 when life is below 80, and by 1
-                // more when life is below `ZOMBIE_JUMP_TIME`.
-                if (perkCheck(LIFEBACK_AMT))
+                // With perk 10, speed goes up by 1 when life is below 80, and by 1
+                // more when life is below 50.
+                if (perkCheck(10))
                 {
                     if (life < 80)
                     {
                         myspeed += 1;
                     }
-                    if (life < ZOMBIE_JUMP_TIME)
+                    if (life < 50)
                     {
                         myspeed += 1;
                     }
@@ -513,11 +513,11 @@ namespace blockops
                 // 40 frames it drops to 1 below the saved speed.
                 if (sword_attack_timer > 0)
                 {
-                    if (sword_attack_timer < LIFEBACK_AMT)
+                    if (sword_attack_timer < 10)
                     {
                         myspeed += 6;
                     }
-                    else if (sword_attack_timer < FLAG_CHANGE_TIME)
+                    else if (sword_attack_timer < 20)
                     {
                         myspeed += 8;
                     }
@@ -578,7 +578,7 @@ namespace blockops
 
                 if (jump_time > 0)
                 {
-                    if (jump_time > FLAG_CHANGE_TIME)
+                    if (jump_time > 20)
                     {
                         temppos.Y -= 4;
                         // If the jump is still at or under its starting height of 62 and the left
@@ -589,7 +589,7 @@ namespace blockops
                             jump_time = 21;
                         }
                     }
-                    else if (jump_time > LIFEBACK_AMT)
+                    else if (jump_time > 10)
                     {
                         temppos.Y -= 3;
                     }
@@ -753,9 +753,9 @@ namespace blockops
 
                             }
 
-                            // Scatters `ZOMBIE_JUMP_TIME` blood drops at random points inside the
+                            // Scatters 50 blood drops at random points inside the
                             // body's rectangle.
-                            for (int h = 0; h < ZOMBIE_JUMP_TIME; h++)
+                            for (int h = 0; h < 50; h++)
                             {
                                 Vector2 temprandom = new Vector2(0, 0);
 
@@ -888,12 +888,12 @@ namespace blockops
                         // The rise slows as `jump_time` falls: 4 px, then 3, then 2 per frame. The
                         // last 5 frames only hang in place before the fall begins.
                         jump_time--;
-                        if (jump_time > FLAG_CHANGE_TIME)
+                        if (jump_time > 20)
                         {
                             bodypos.Y -= 4;
                             cam_distance_Y = -7.5f;
                         }
-                        else if (jump_time > LIFEBACK_AMT)
+                        else if (jump_time > 10)
                         {
                             bodypos.Y -= 3;
                             cam_distance_Y = -15;
@@ -916,9 +916,9 @@ namespace blockops
 
                     if (jump_time > 5)
                     {
-                        // The jump leg frame is `LIFEBACK_AMT` while rising, and 9 for hanging or
+                        // The jump leg frame is 10 while rising, and 9 for hanging or
                         // falling.
-                        mylegs = LIFEBACK_AMT;
+                        mylegs = 10;
                     }
                     else
                     {
@@ -977,14 +977,14 @@ namespace blockops
 
                         head_tilt.Y += aimAmt * 0.25f;
                     }
-                    // Holding the right trigger ramps `aimAmt` up to `LIFEBACK_AMT`. Releasing it
+                    // Holding the right trigger ramps `aimAmt` up to 10. Releasing it
                     // ramps back down to 0.
                     if (current.Triggers.Right > 0.75f)
                     {
                         aimAmt++;
-                        if (aimAmt > LIFEBACK_AMT)
+                        if (aimAmt > 10)
                         {
-                            aimAmt = LIFEBACK_AMT;
+                            aimAmt = 10;
                         }
                     }
                     else
@@ -1257,7 +1257,7 @@ namespace blockops
                         float distance = Vector2.Distance(bodypos, flagpos);
                         if (distance <= 200)
                         {
-                            add_to_xp_que(LIFEBACK_AMT + level * 2);
+                            add_to_xp_que(10 + level * 2);
                             mykills++;
                             if (money < 99)
                             {

@@ -958,14 +958,14 @@ namespace blockops {
                                     }
 
                                     // menu_decision loops from 0 to 99. Once per loop, when it
-                                    // equals FLAG_CHANGE_TIME, a new idle lean target is drawn for
+                                    // equals 20, a new idle lean target is drawn for
                                     // the menu character.
                                     menu_decision++;
                                     if (menu_decision > 99) {
                                         menu_decision = 0;
                                     }
-                                    if (menu_decision == FLAG_CHANGE_TIME) {
-                                        menu_rot_target = R.Next(-50, ZOMBIE_JUMP_TIME) * 0.1f;
+                                    if (menu_decision == 20) {
+                                        menu_rot_target = R.Next(-50, 50) * 0.1f;
                                     }
 
                                     // Head and gun turn toward the target at 0.01 per frame. They
@@ -1316,7 +1316,7 @@ namespace blockops {
                                                             }
                                                         } else {
                                                             // update zombies and such
-                                                            packetWriter.Write((byte)LIFEBACK_AMT); // we want to update enemies
+                                                            packetWriter.Write((byte)10); // we want to update enemies
                                                             packetWriter.Write((byte)current_level);
 
                                                             // send out our enemies
@@ -1642,13 +1642,13 @@ namespace blockops {
                                                         // Clients pick zombie leg frames from how far the
                                                         // zombie moved since its old position. Falling more
                                                         // than 3 px shows frame 9, rising more than 3 px
-                                                        // shows frame LIFEBACK_AMT, and otherwise the walk
+                                                        // shows frame 10, and otherwise the walk
                                                         // cycle plays at 5 frames per step.
                                                         if (zombies[i].oldpos.Y < zombies[i].bodypos.Y - 3) {
                                                             zombies[i].legs = 9;
                                                         } else {
                                                             if (zombies[i].oldpos.Y > zombies[i].bodypos.Y + 3) {
-                                                                zombies[i].legs = LIFEBACK_AMT;
+                                                                zombies[i].legs = 10;
                                                             } else {
                                                                 zombies[i].decision_timer++;
                                                                 if (zombies[i].decision_timer > 44) {
@@ -1669,15 +1669,15 @@ namespace blockops {
                                                         if (zombies[i].life > 0 &&
                                                             Vector2.Distance(zombies[i].bodypos, bodypos) < 20) {
                                                             // Perk 6 lowers zombie contact damage from 30 to
-                                                            // FLAG_CHANGE_TIME.
+                                                            // 20.
                                                             if (perkCheck(6)) {
-                                                                life -= FLAG_CHANGE_TIME;
+                                                                life -= 20;
                                                             } else {
                                                                 life -= 30;
                                                             }
 
                                                             sounds[6].Play();
-                                                            got_hit = ZOMBIE_JUMP_TIME;
+                                                            got_hit = 50;
                                                             Add_Blood(2, zombies[i].bodypos);
                                                             Add_Blood(2, zombies[i].bodypos);
                                                             Add_Blood(2, zombies[i].bodypos);
@@ -1743,7 +1743,7 @@ namespace blockops {
                                                     if (sword_image_timer > 15) {
                                                         mygun.image = 18;
                                                     } else {
-                                                        if (sword_image_timer > LIFEBACK_AMT) {
+                                                        if (sword_image_timer > 10) {
                                                             mygun.image = 19;
                                                         } else {
                                                             if (sword_image_timer > 5) {
@@ -1760,13 +1760,13 @@ namespace blockops {
                                                 // the sword.
                                                 ammo_reload = false;
                                                 // A swing counts up from 1 (set by pulling the
-                                                // trigger) to ZOMBIE_JUMP_TIME, then ends. Every 5
+                                                // trigger) to 50, then ends. Every 5
                                                 // swing frames it spawns an invisible melee bullet
                                                 // (type 3, damage 100). Every 25 swing frames it
                                                 // plays the swing sound.
                                                 if (sword_attack_timer > 0) {
                                                     sword_attack_timer++;
-                                                    if (sword_attack_timer > ZOMBIE_JUMP_TIME) {
+                                                    if (sword_attack_timer > 50) {
                                                         sword_attack_timer = 0;
                                                     }
 
@@ -1877,7 +1877,7 @@ namespace blockops {
                                                         0,
                                                         0,
                                                         reverse,
-                                                        ZOMBIE_JUMP_TIME,
+                                                        50,
                                                         "player"); // melee
 
                                                     if (myGamer != null && !Guide.IsTrialMode) {
@@ -2032,7 +2032,7 @@ namespace blockops {
                                                 armor = armormax * 2;
                                                 if (double_armor % 5 == 0) {
                                                     if (life > 0) {
-                                                        Add_Debris(ZOMBIE_JUMP_TIME,
+                                                        Add_Debris(50,
                                                             new Vector2(bodypos.X, bodypos.Y - 20));
                                                     }
                                                 }
@@ -2304,7 +2304,7 @@ namespace blockops {
                                                         otherPlayers[i].double_armor--;
                                                         if (otherPlayers[i].double_armor % 5 == 0) {
                                                             if (otherPlayers[i].life > 0) {
-                                                                Add_Debris(ZOMBIE_JUMP_TIME,
+                                                                Add_Debris(50,
                                                                     new Vector2(
                                                                         otherPlayers[i].bodypos.X,
                                                                         otherPlayers[i].bodypos.Y - 20));
@@ -2513,7 +2513,7 @@ namespace blockops {
                                                         myspeed++;
                                                     }
 
-                                                    if (life < ZOMBIE_JUMP_TIME) {
+                                                    if (life < 50) {
                                                         myspeed++;
                                                     }
                                                 }
@@ -2896,8 +2896,8 @@ namespace blockops {
                                                     // aim builds up while the trigger is held
                                                     if (current.Triggers.Right > 0.75f) {
                                                         aimAmt++;
-                                                        if (aimAmt > LIFEBACK_AMT) {
-                                                            aimAmt = LIFEBACK_AMT;
+                                                        if (aimAmt > 10) {
+                                                            aimAmt = 10;
                                                         }
                                                     } else {
                                                         aimAmt--;
@@ -3888,7 +3888,7 @@ namespace blockops {
                                                                     killed_by = bullet[i].good;
 
                                                                     sounds[6].Play();
-                                                                    got_hit = ZOMBIE_JUMP_TIME;
+                                                                    got_hit = 50;
                                                                     menu_transition = 0;
 
                                                                     // Early in a sword swing, incoming bullets only

@@ -159,7 +159,7 @@ namespace blockops
                     zombies[i].reverse = SpriteEffects.None;
                     zombies[i].bodypos = pos;
                     // Health grows with the level: at level 4, 4*5+10 = 30.
-                    zombies[i].life = (current_level * 5) + LIFEBACK_AMT;
+                    zombies[i].life = (current_level * 5) + 10;
                     zombies[i].legs = 0;
                     zombies[i].head = R.Next(2, 9);
                     zombies[i].target = new Vector2(0, 0);
@@ -376,7 +376,7 @@ namespace blockops
                                 temppos.Y + height >= j * 100 && temppos.Y - height <= j * 100 + 100)
                             {
                                 // Standing on top of the block
-                                if (zombies[e].bodypos.Y <= j * 100 + ZOMBIE_JUMP_TIME)
+                                if (zombies[e].bodypos.Y <= j * 100 + 50)
                                 {
                                     // Places the zombie on the cell top, raised by ADJUST_ZHEIGHT
                                     // plus the half-height, so the next downward probe overlaps
