@@ -1134,7 +1134,7 @@ namespace blockops
                                     {
                                         // The flag turns blue when the player is within 200 pixels
                                         // and is not contested. When contested it is orange.
-                                        if (Vector2.Distance(bodypos, flagpos) <= 200)
+                                        if (Vector2.Distance(bodypos, flagpos) <= FLAG_SCORE_DISTANCE)
                                         {
                                             spriteBatch.Draw(planets, flagpos, planets_rectangles[1], Color.Blue, 0.0f, new Vector2(planets_rectangles[1].Width / 2, planets_rectangles[1].Height / 2),
                                          0.5f, SpriteEffects.None, 1.0f);

@@ -230,7 +230,7 @@ namespace blockops
 														}
 														else
 														{
-															if ((Vector2.Distance(otherPlayers[gamer_exists].bodypos, flagpos) <= 200))
+															if ((Vector2.Distance(otherPlayers[gamer_exists].bodypos, flagpos) <= FLAG_SCORE_DISTANCE))
 															{
 																add_medal(14);
 															}

@@ -1244,7 +1244,7 @@ namespace blockops
                             if (otherPlayers[i].life > 0)
                             {
                                 float distance = Vector2.Distance(otherPlayers[i].bodypos, flagpos);
-                                if (distance <= 200)
+                                if (distance <= FLAG_SCORE_DISTANCE)
                                 {
                                     contested = true;
                                 }
@@ -1255,7 +1255,7 @@ namespace blockops
                     if (contested == false)
                     {
                         float distance = Vector2.Distance(bodypos, flagpos);
-                        if (distance <= 200)
+                        if (distance <= FLAG_SCORE_DISTANCE)
                         {
                             add_to_xp_que(10 + level * 2);
                             mykills++;

@@ -567,7 +567,7 @@ namespace blockops {
                                                                 myhead = pickhead + 9;
                                                             } else if (money > 0) {
                                                                 spinRandomHead = true;
-                                                                headspintimer = 200;
+                                                                headspintimer = headspintimermax;
                                                                 pickhead = R.Next(0, costumes.Count());
                                                             }
                                                         }
@@ -3431,7 +3431,7 @@ namespace blockops {
                                                             if (otherPlayers[i].life > 0) {
                                                                 if (Vector2.Distance(
                                                                         otherPlayers[i].bodypos,
-                                                                        flagpos) <= 200) {
+                                                                        flagpos) <= FLAG_SCORE_DISTANCE) {
                                                                     contested = true;
                                                                 }
                                                             }
@@ -3439,7 +3439,7 @@ namespace blockops {
                                                     }
 
                                                     if (!contested) {
-                                                        if (Vector2.Distance(bodypos, flagpos) <= 200) {
+                                                        if (Vector2.Distance(bodypos, flagpos) <= FLAG_SCORE_DISTANCE) {
                                                             add_to_xp_que(15 + level * 2);
                                                             mykills++;
                                                             // A flag match gives one money at exactly 90 and at
@@ -3455,7 +3455,7 @@ namespace blockops {
                                                 if (life > 0) {
                                                     // life back model
                                                     lifeback++;
-                                                    if (lifeback > 5) {
+                                                    if (lifeback > LIFEBACK_SECONDS) {
                                                         if (life < lifemax && life > 0) {
                                                             life += 15;
                                                             if (life > lifemax) {
