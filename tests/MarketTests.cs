@@ -5,7 +5,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Job 9: the Market.</summary>
+    /// <summary>The Market.</summary>
     public class MarketTests
     {
         [Fact] public void MarketPicksBuysEquipsSpinsAndSaves() { Harness.Run(GetType(), nameof(Market)); }

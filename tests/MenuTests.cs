@@ -4,7 +4,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Jobs 5 and 6: the main menu and the arena pick.</summary>
+    /// <summary>The main menu and the arena pick.</summary>
     public class MenuTests
     {
         [Fact] public void MenuMovesRefusesJoinResetsAndStarts() { Harness.Run(GetType(), nameof(MainMenu)); }

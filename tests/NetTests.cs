@@ -11,7 +11,7 @@ using Xunit;
 namespace blockops.Tests
 {
     /// <summary>
-    /// Jobs 10, 11 and 12 in the full game: the test plays a second console in the game's process,
+    /// Network matches in the full game: the test plays a second console in the game's process,
     /// with a second profile signed in on a second pad.
     /// </summary>
     public class NetTests

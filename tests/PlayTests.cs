@@ -5,7 +5,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Job 8: playing a zombies match, and the slips that broke it.</summary>
+    /// <summary>Playing a zombies match, and the slips that broke it.</summary>
     public class PlayTests
     {
         /// <summary>Into a trial zombies match, the player standing on the floor, zombies held back.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Jobs 13 and 14: the public Enemy class and Game1's inventory calls, which no screen uses.</summary>
+    /// <summary>The public Enemy class and Game1's inventory calls, which no screen uses.</summary>
     public class PublicCallTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Job 3: the loadout changed in the Market is saved as BOSAVE and comes back on the next start.</summary>
+    /// <summary>The loadout changed in the Market is saved as BOSAVE and comes back on the next start.</summary>
     public class SaveTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Jobs 1, 2 and 4: start-up, sign-in and the trial tutorial.</summary>
+    /// <summary>Start-up, sign-in and the trial tutorial.</summary>
     public class StartupTests
     {
         [Fact] public void PressAClaimsThePadAndLoadsEverything() { Harness.Run(GetType(), nameof(Startup)); }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace blockops.Tests
 {
-    /// <summary>Job 7 and the level loaders.</summary>
+    /// <summary>Zombie waves and the level loaders.</summary>
     public class ZombieTests
     {
         [Fact] public void ZombiesWaveOneComesOutAndReachesThePlayer() { Harness.Run(GetType(), nameof(Zombies)); }
