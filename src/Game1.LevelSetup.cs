@@ -27,7 +27,7 @@ namespace blockops
 
             // Firststrike is recomputed from the perk every setup rather than kept, so removing
             // the perk between rounds turns it off.
-            if (perkCheck(UiPerkShp.FIRSTSTRIKE)) firststrike = true;
+            if (perkCheck(PerkId.FIRSTSTRIKE)) firststrike = true;
             else firststrike = false;
             life = 100;
             // Starting the timer at 100 rather than 0 keeps any medal from showing right after

@@ -15,7 +15,7 @@ namespace blockops
     }
 
     /// <summary>Perk ids used by name; they index perks (Game1.LoadStuff.cs).</summary>
-    public static class UiPerkShp
+    public static class PerkId
     {
         public const int FIRSTSTRIKE = 3; // "First Strike"
     }
