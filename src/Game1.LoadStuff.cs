@@ -642,26 +642,22 @@ namespace blockops
             // a slot by resetting it and setting active, without allocating during play.
             for (int i = 0; i < this.debris.Count<Debris>(); i++)
             {
-                Debris value = new Debris(0, new Vector2(0f, 0f));
-                this.debris[i] = value;
+                this.debris[i] = new Debris(0, new Vector2(0f, 0f));
                 this.debris[i].active = false;
             }
             for (int i = 0; i < this.Chests.Count<Chest>(); i++)
             {
-                Chest value2 = new Chest(new Vector2(0f, 0f));
-                this.Chests[i] = value2;
+                this.Chests[i] = new Chest(new Vector2(0f, 0f));
                 this.Chests[i].active = false;
             }
             for (int i = 0; i < this.Heart_Pickups.Count<Heart_Pickup>(); i++)
             {
-                Heart_Pickup value3 = new Heart_Pickup(new Vector2(0f, 0f));
-                this.Heart_Pickups[i] = value3;
+                this.Heart_Pickups[i] = new Heart_Pickup(new Vector2(0f, 0f));
                 this.Heart_Pickups[i].active = false;
             }
             for (int i = 0; i < this.blood.Count<Blood>(); i++)
             {
-                Blood value4 = new Blood(0, new Vector2(0f, 0f));
-                this.blood[i] = value4;
+                this.blood[i] = new Blood(0, new Vector2(0f, 0f));
                 this.blood[i].active = false;
             }
             this.bullets_rectangles[0] = new Rectangle(0, 0, 12, 13);
