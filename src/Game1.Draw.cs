@@ -1608,14 +1608,14 @@ namespace blockops
                                             Vector2 temp = Vector2.Lerp(zombies[i].oldpos, zombies[i].bodypos, lerp_amount);
                                             zombies[i].oldpos = temp;
                                             zombies[i].bodypos = temp;
-                                            spriteBatch.Draw(legs, new Rectangle((int)temp.X, (int)temp.Y + -8 + 25, legs_rectangles[zombies[i].legs].Width, legs_rectangles[zombies[i].legs].Height), legs_rectangles[zombies[i].legs], Color.White, 0.0f,
+                                            spriteBatch.Draw(legs, new Rectangle((int)temp.X, (int)temp.Y + -8 + LEG_Y, legs_rectangles[zombies[i].legs].Width, legs_rectangles[zombies[i].legs].Height), legs_rectangles[zombies[i].legs], Color.White, 0.0f,
                                                         new Vector2(legs_rectangles[zombies[i].legs].Width / 2, legs_rectangles[zombies[i].legs].Height / 2), zombies[i].reverse, 1.0f);
                                             spriteBatch.Draw(bodies, new Rectangle((int)(temp.X + BODY_X), (int)(temp.Y + BODY_Y), get_bodies_rectangle(0).Width, get_bodies_rectangle(0).Height), get_bodies_rectangle(0), Color.White, 0.0f,
                                                 new Vector2(get_bodies_rectangle(0).Width / 2, get_bodies_rectangle(0).Height / 2), zombies[i].reverse, 1.0f);
-                                            spriteBatch.Draw(heads, new Rectangle((int)temp.X, (int)temp.Y + -39, get_heads_rectangle(zombies[i].head).Width, get_heads_rectangle(zombies[i].head).Height),
+                                            spriteBatch.Draw(heads, new Rectangle((int)temp.X, (int)temp.Y + HEAD_Y, get_heads_rectangle(zombies[i].head).Width, get_heads_rectangle(zombies[i].head).Height),
                                                get_heads_rectangle(zombies[i].head), Color.White, 0.0f,
                                                new Vector2(get_heads_rectangle(zombies[i].head).Width / 2, get_heads_rectangle(zombies[i].head).Height / 2), zombies[i].reverse, 1.0f);
-                                            spriteBatch.Draw(guns, new Rectangle((int)temp.X, (int)temp.Y + -5, get_guns_rectangle(24).Width, get_guns_rectangle(24).Height),
+                                            spriteBatch.Draw(guns, new Rectangle((int)temp.X, (int)temp.Y + GUN_Y, get_guns_rectangle(24).Width, get_guns_rectangle(24).Height),
                                                get_guns_rectangle(24), Color.White, 0.0f,
                                                new Vector2(get_guns_rectangle(24).Width / 2, get_guns_rectangle(24).Height / 2), zombies[i].reverse, 1.0f);
                                             zombies[i].bodypos = temp_pos;

@@ -257,8 +257,7 @@ namespace blockops
             // number. Equal values, an unknown value_type or an unknown item type all end as
             // "(0)".
             String what_to_output = "";
-            String type = E.type;
-            switch (type)
+            switch (E.type)
             {
                 case "gun":
                     if (value_type == "life" && E.life > my_equipment[1].life)
@@ -653,8 +652,7 @@ namespace blockops
         {
             sounds[3].Play();
             inventory_entry temporary;
-            String type = my_inventory[inventory_space].type;
-            switch (type)
+            switch (my_inventory[inventory_space].type)
             {
                 case "head":
                     temporary = my_equipment[0];
