@@ -94,7 +94,7 @@ namespace blockops
                         {
                             // Set once a side has been resolved for this tile, so later checks do
                             // not move the piece a second time.
-                            bool KKK = false;
+                            bool side_resolved = false;
                             if (grav)
                             {
                                 E.yspeed = 1;
@@ -104,29 +104,29 @@ namespace blockops
                             // e.g. tile row 3 with half height 10 gives Y = 400 + 11 = 411.
                             if (E.pos.X + width_diff >= xcoord * 100 && E.pos.X - width_diff <= xcoord * 100 + 100 && E.pos.Y + height_diff >= ycoord * 100 && E.pos.Y - height_diff - E.yspeed <= ycoord * 100 + 100 && E.pos.Y > ycoord * 100 + 100)
                             {
-                                    KKK = true;
+                                    side_resolved = true;
                                     can_up_check = false;
                                     E.pos.Y = ycoord * 100 + 100 + (height_diff + 1);
                             }
                             // Landing on top: the piece is placed one pixel above the tile, e.g.
                             // row 3 with half height 10 gives Y = 300 - 11 = 289.
-                            if (!KKK && E.pos.X + width_diff >= xcoord * 100 && E.pos.X - width_diff <= xcoord * 100 + 100 && E.pos.Y + height_diff + E.yspeed >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.Y < ycoord * 100)
+                            if (!side_resolved && E.pos.X + width_diff >= xcoord * 100 && E.pos.X - width_diff <= xcoord * 100 + 100 && E.pos.Y + height_diff + E.yspeed >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.Y < ycoord * 100)
                             {
-                                    KKK = true;
+                                    side_resolved = true;
                                     can_down_check = false;
                                     E.pos.Y = ycoord * 100 - (height_diff + 1);
                             }
                             // Side checks use xspeed as the probe distance, so a piece with zero
                             // horizontal speed only reacts to an overlap it already has.
-                            if (!KKK && E.pos.X + width_diff + E.xspeed >= xcoord * 100 && E.pos.X - width_diff <= xcoord * 100 + 100 && E.pos.Y + height_diff >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.X < xcoord * 100)
+                            if (!side_resolved && E.pos.X + width_diff + E.xspeed >= xcoord * 100 && E.pos.X - width_diff <= xcoord * 100 + 100 && E.pos.Y + height_diff >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.X < xcoord * 100)
                             {
-                                    KKK = true;
+                                    side_resolved = true;
                                     can_right_check = false;
                                     E.pos.X = xcoord * 100 - (width_diff + 1);
                             }
-                            // This is the last check, so it needs no KKK flag to block anything
+                            // This is the last check, so it needs no side_resolved flag to block anything
                             // after it.
-                            if (!KKK && E.pos.X + width_diff >= xcoord * 100 && E.pos.X - width_diff - E.xspeed <= xcoord * 100 + 100 && E.pos.Y + height_diff >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.X > xcoord * 100 + 100)
+                            if (!side_resolved && E.pos.X + width_diff >= xcoord * 100 && E.pos.X - width_diff - E.xspeed <= xcoord * 100 + 100 && E.pos.Y + height_diff >= ycoord * 100 && E.pos.Y - height_diff <= ycoord * 100 + 100 && E.pos.X > xcoord * 100 + 100)
                             {
                                 can_left_check = false;
                                 E.pos.X = xcoord * 100 + 100 + (width_diff + 1);
@@ -243,8 +243,6 @@ namespace blockops
         /// </summary>
         public void get_totals()
         {
-            float KKK = 100;
-            KKK = life / (float)lifemax;
             get_gun_ammo_max(mygun.id);
             get_gun_attributes_to_reload(mygun.id);
             myspeed = 3;
